@@ -1,0 +1,442 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using Spine.Unity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+namespace PoseMaster
+{
+    public partial class GameMgr : MonoBehaviour
+    {
+        private static GameMgr _instance;
+
+        public static GameMgr Instance => _instance;
+        [SerializeField] private List<Level> _prfLevels;
+
+        [SerializeField] private Image _imgBG;
+        [SerializeField] private List<Sprite> _allBG;
+
+        [SerializeField] private Text _txtLevel;
+
+        [SerializeField] private TextMeshProUGUI _txtLevelStart;
+
+        [SerializeField] private UIButton _btnNext;
+
+        [SerializeField] private RawImage _rawScreenshot;
+
+        [SerializeField] private ParticleSystem _fxConfety;
+
+        [SerializeField] private Animator _animEndGame;
+
+        [SerializeField] private GameObject _pnLoading;
+        [SerializeField] private Image _imgLoadingBar;
+
+        [SerializeField] private GameObject _pnHome;
+
+        [SerializeField] private List<ParticleSystem> _fxDirection;
+
+        [SerializeField] private Text _txtTimeRemain;
+        [SerializeField] private Image _imgSliceTimeRemain;
+        [SerializeField] private Animator _animOutTime;
+
+        [SerializeField] private GameObject _pnRate;
+        [SerializeField] private Animator _animSplash;
+        [SerializeField] private VideoPlayer _videoSplash;
+
+        private string _levelKey = "LEVEL_KEY";
+        private int _currentLevel = 1;
+        private int _countPlay = 0;
+        private int _countClick = 0;
+        private GameObject _objLevel;
+        private DateTime _timeBeginLevel;
+        private Vector3 _heartPos;
+        private float _timePlay;
+        private float _fixTimePlay;
+        private bool _levelStart;
+        private int _levelRate;
+        private bool _videoReady;
+        private void Awake()
+        {
+            _instance = this;
+            
+            _videoSplash.prepareCompleted += OnVideoReady;
+            _videoSplash.Prepare();
+        }
+
+        private void Start()
+        {
+            _pnLoading.SetActive(false);
+            _btnNext.interactable = false;
+            _currentLevel = this._prfLevels.IndexOf(_prfLevels[0]);
+            OnLoadLevel(_currentLevel);
+            _rawScreenshot.gameObject.SetActive(false);
+            _timeBeginLevel = DateTime.Now;
+            _heartPos = new Vector3(99, -1756, 0);
+            _animSplash.gameObject.SetActive(false);
+            _fxConfety.gameObject.SetActive(false);
+            _animEndGame.gameObject.SetActive(false);
+
+            var countPlay = PlayerPrefs.GetInt("CountPlay");
+            if (countPlay == 3)
+            {
+                MaxSdk.ShowInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID");
+                PlayerPrefs.SetInt("CountPlay", 0);
+            }
+            else
+            {
+                PlayerPrefs.SetInt("CountPlay", countPlay + 1);
+            }
+        }
+
+        private void OnVideoReady(VideoPlayer readyPlayer)
+        {
+            _videoReady = true;
+        }
+
+        private IEnumerator IELoading()
+        {
+            float curTime = 0;
+            float curValue = 0;
+            float targetValue = UnityEngine.Random.Range(.9f, 1.05f);
+
+            while (curValue < targetValue)
+            {
+                curTime += Time.deltaTime;
+                curValue = LineMaths.CalculateLine_5Percent(curTime) * 1.7f;
+                _imgLoadingBar.fillAmount = curValue;
+                yield return null;
+            }
+            
+            _animSplash.gameObject.SetActive(false);
+            _pnLoading.SetActive(false);
+        }
+
+        private void Update()
+        {
+            if (_levelStart)
+            {
+                _timePlay = _fixTimePlay + (float)(DateTime.Now - _timeBeginLevel).TotalSeconds;
+                int totalTime = (int)TimeSpan.FromTicks(_prfLevels[_currentLevel].TimeRemain).TotalSeconds;
+    
+                _imgSliceTimeRemain.fillAmount = 1 - _timePlay / totalTime;
+                
+                if (_timePlay >= totalTime)
+                {
+                    _pnRate.SetActive(false);
+                    _levelStart = false;
+                    AudiosMgr.Instance.PlaySfxTimeOut();
+                    AudiosMgr.Instance.StopSfxLoadingBar();
+                    _prfLevels[_currentLevel].ShowTimeOut();
+                    _prfLevels[_currentLevel]._timeRemain = -1;
+                    _txtTimeRemain.text = "00:00";
+                    _prfLevels[_currentLevel].TimeRemain = -1;
+                    _prfLevels[_currentLevel].TimeCount = -1;
+                    return;
+                }
+                
+                _prfLevels[_currentLevel].TimeRemain = TimeSpan.FromSeconds(totalTime - _timePlay).Ticks;
+                _prfLevels[_currentLevel].TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
+                _txtTimeRemain.text = TimeSpan.FromSeconds(totalTime - _timePlay).ToString(@"mm\:ss");
+                if (totalTime - _timePlay <= 10)
+                {
+                    if(!_txtTimeRemain.GetComponent<Animation>().isPlaying)
+                        _txtTimeRemain.GetComponent<Animation>().Play();
+                }
+                else
+                {
+                    if(_txtTimeRemain.GetComponent<Animation>().isPlaying)
+                        _txtTimeRemain.GetComponent<Animation>().Stop();
+                    _txtTimeRemain.transform.localScale = new Vector3(1f, 1f, 1f);
+                }
+            }
+        }
+
+        public void OnLoadLevel()
+        {
+            _currentLevel++;
+            if (_currentLevel >= this._prfLevels.Count)
+            {
+                _currentLevel = 0;
+            }
+            OnLoadLevel(_currentLevel);
+        }
+
+        public void OnContinue()
+        {
+            _pnRate.SetActive(true);
+            _currentLevel = _prfLevels[_currentLevel].levelUnlock;
+            _heartPos = Vector3.zero;
+            OnLoadLevel(_currentLevel);
+        }
+
+        public void OnLoadLevel(int lv)
+        {
+            if (_objLevel !=null) Destroy(_objLevel);
+            Debug.Log(_prfLevels[lv].gameObject.name);
+            _objLevel = Instantiate(_prfLevels[lv].gameObject, this.transform);
+            if (long.TryParse(PlayerPrefs.GetString(LevelMgr.GetKeyTimeRemain(lv), "NULL"), out var timeRemain))
+                _objLevel.GetComponent<Level>().TimeRemain = timeRemain;
+            if (long.TryParse(PlayerPrefs.GetString(LevelMgr.GetKeyTimeCount(lv), "NULL"), out var timeCount))
+                _objLevel.GetComponent<Level>().TimeCount = timeCount;
+            _fixTimePlay = PlayerPrefs.GetInt(LevelMgr.GetKeyTimePlayer(lv));
+            _countClick = PlayerPrefs.GetInt(LevelMgr.GetKeyCountClick(lv));
+            _currentLevel = lv;
+            OnClickSkipLevel();
+            OnClickHintLevel();
+            int indexBg = UnityEngine.Random.Range(0, _allBG.Count);
+            _imgBG.sprite = _allBG[indexBg];
+        }
+
+        public void OnShowComplete()
+        {
+            StartCoroutine(RecordFrame());
+        }
+
+        private IEnumerator RecordFrame()
+        {
+            yield return new WaitForEndOfFrame();
+            GameObject objPlayer;
+            Vector3 _posPlayer;
+            
+            if(_prfLevels[_currentLevel].SceneSpine.skeletonGraphic != null)
+            {
+                objPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.parent.gameObject;
+                _posPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.position;
+                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.parent.SetParent(_txtLevelStart.transform.parent);
+                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.parent.position = _btnNext.transform.position;
+                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.startingAnimation = "hint-evil";
+                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.AnimationState.SetAnimation(0, "hint-evil", true);
+            }
+            else
+            {
+                objPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.parent.gameObject;
+                _posPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.position;
+                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.parent.SetParent(_txtLevelStart.transform.parent);
+                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.parent.position = _btnNext.transform.position;
+                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.startingAnimation = "hint-evil";
+                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.AnimationState.SetAnimation(0, "hint-evil", true);
+            }
+
+            var upRect = _rawScreenshot.gameObject.transform.parent.parent.GetComponent<RectTransform>();
+            var tmpPreviousRect = RectTransformUtility.CalculateRelativeRectTransformBounds(upRect).size;
+            var tmpScale = new Vector2(1600f / tmpPreviousRect.x, 1600f / tmpPreviousRect.x);
+            _rawScreenshot.rectTransform.sizeDelta =
+                new Vector2(1600f, upRect.rect.y * tmpScale.x);
+            _rawScreenshot.rectTransform.anchorMin = _rawScreenshot.rectTransform.anchorMax = _rawScreenshot.rectTransform.pivot = new Vector2(.5f, 1f);
+            _rawScreenshot.rectTransform.localPosition =
+                new Vector3(0f, -(upRect.rect.y - upRect.sizeDelta.y) * tmpScale.x, 0f);
+            _rawScreenshot.rectTransform.localScale = Vector3.one;
+
+            var tmpTexture = new RenderTexture((int)_rawScreenshot.rectTransform.rect.width, (int)_rawScreenshot.rectTransform.rect.height, 24);
+            var previousTargetTexture = Camera.main.targetTexture;
+            Camera.main.targetTexture = tmpTexture;
+            Camera.main.Render();
+
+            var tmpTextureBackup = RenderTexture.active;
+            RenderTexture.active = tmpTexture;
+            
+            var tmpCapture = new Texture2D(tmpTexture.width, tmpTexture.height, TextureFormat.RGBA32, false);
+            tmpCapture.ReadPixels(new Rect(0, 0, tmpTexture.width, tmpTexture.height), 0, 0);
+            var pixels = new List<Color32>(ResizeCanvas(tmpCapture.GetPixels32(), tmpCapture.width, tmpCapture.height, 1440, 1440));
+            var tmpResult = new Texture2D(1440, 1440, TextureFormat.RGBA32, false);
+            tmpResult.SetPixels32(pixels.ToArray());
+            tmpResult.Apply();
+
+            RenderTexture.active = tmpTextureBackup;
+            Camera.main.targetTexture = previousTargetTexture;
+
+            if(_prfLevels[_currentLevel].SceneSpine.skeletonGraphic != null) _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.startingAnimation ="idle";
+            else _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.startingAnimation ="idle";
+            objPlayer.transform.SetParent(_prfLevels[_currentLevel].parentSpineTransform);
+            objPlayer.transform.position = _posPlayer;
+            _rawScreenshot.gameObject.SetActive(true);
+            _rawScreenshot.rectTransform.anchorMin =_rawScreenshot.rectTransform.anchorMax = _rawScreenshot.rectTransform.pivot =  Vector2.up;
+            _rawScreenshot.rectTransform.localPosition = Vector2.zero;
+            _rawScreenshot.texture = tmpResult;
+        }
+
+        private static Color32[] ResizeCanvas(IList<Color32> pixels, int oldWidth, int oldHeight, int width, int height)
+        {
+            var tmpResult = new Color32[width * height];
+            var tmpLength = width;
+            var tmpOldLength = oldWidth;
+            var tmpOldHeight = oldHeight;
+            var tmpOffsetX = (width - oldWidth) / 2;
+            var affsetY = (height - oldHeight);
+            for (var i = 0; i < tmpOldHeight; i++)
+            {
+                for(var j = 0; j < tmpOldLength; j++)
+                {
+                    var x = j + tmpOffsetX;
+                    var y = i + affsetY;
+                    if (x < 0 || x >= width || y < 0 || y >= height) continue;
+                    tmpResult[y * tmpLength + x] = pixels[i * tmpOldLength + j];
+                }
+            }
+            return tmpResult;
+        }
+
+        private void OnClickNext()
+        {
+            _txtLevel.text = $"LEVEL {_currentLevel + 1}";            
+            _btnNext.interactable = false;
+        }
+
+        public void OnClickHintLevel()
+        {
+            _prfLevels[_currentLevel]._pnHint.Hint();
+        }
+
+        public void OnClickSkipLevel()
+        {
+            _prfLevels[_currentLevel].SkipLevel();
+        }
+
+        public void OnCountClick()
+        {
+            _countClick++;
+            if (_countClick == 20)
+            {
+                MaxSdk.ShowRewardedAd("YOUR_REWARDED_AD_UNIT_ID");
+            }
+        }
+
+        public void OnBackToHome()
+        {
+            _levelStart = false;
+            
+            PlayerPrefs.SetString(LevelMgr.GetKeyTimeRemain(_currentLevel), _prfLevels[_currentLevel].TimeRemain.ToString());
+            PlayerPrefs.SetString(LevelMgr.GetKeyTimeCount(_currentLevel), _prfLevels[_currentLevel].TimeCount.ToString());
+            PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(_currentLevel), (int)_timePlay);
+            PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(_currentLevel), (int)_countClick);
+
+            AnalyticsMgr.LogLevelScene("level_scene", LevelMgr.GetKeyLevelByLevelCurrent(_currentLevel), _levelRate, _countClick, (int)_timePlay, _prfLevels[_currentLevel]._countHint);
+            
+            _pnRate.SetActive(false);
+            _pnHome.SetActive(false);
+            _currentLevel = LevelMgr.GetLevelByLevelCurrent(_currentLevel);
+            OnLoadLevel(_currentLevel);
+            _txtLevelStart.text = $"Ready?      Swipe right!\n To beat level {_currentLevel + 1}";
+            
+            if (long.TryParse(PlayerPrefs.GetString(LevelMgr.GetKeyTimeRemain(_currentLevel), "NULL"), out var timeRemain))
+                _prfLevels[_currentLevel].TimeRemain = timeRemain;
+            if (long.TryParse(PlayerPrefs.GetString(LevelMgr.GetKeyTimeCount(_currentLevel), "NULL"), out var timeCount))
+                _prfLevels[_currentLevel].TimeCount = timeCount;
+            _fixTimePlay = PlayerPrefs.GetInt(LevelMgr.GetKeyTimePlayer(_currentLevel));
+            _countClick = PlayerPrefs.GetInt(LevelMgr.GetKeyCountClick(_currentLevel));
+            
+            _pnLoading.SetActive(true);
+            _imgLoadingBar.fillAmount = 0;
+            StartCoroutine(IELoading());
+            _videoSplash.Play();
+        }
+
+        public void CacheHeartPos(Vector3 pos)
+        {
+            _heartPos = pos;
+        }
+
+        private void OnShowLose()
+        {
+            _pnRate.SetActive(false);
+            _countPlay++;
+
+            if (_fixTimePlay > 0)
+            {
+                _prfLevels[_currentLevel].TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
+            }
+            
+            if (_countPlay == 2)
+            {
+                _countPlay = 0;  
+                MaxSdk.ShowInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID");
+            }
+            OnClickNext();
+        }
+
+        public void OnSetLvRate(int lv)
+        {
+            _levelRate = lv;
+        }
+        
+        public void OnResetCount()
+        {
+            _countClick = 0;
+        }
+        
+        public void OnReplay()
+        {
+            _pnLoading.transform.GetChild(0).GetComponent<Image>().raycastTarget = true;
+            var p = LevelMgr.GetLevelByLevelCurrent(_currentLevel);
+            _timePlay = 0;
+            _fixTimePlay = 0;
+            _countClick = 0;
+            _txtTimeRemain.text = TimeSpan.FromTicks(_prfLevels[p].TimeRemain).ToString(@"mm\:ss");
+            
+            PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(p), (int)_timePlay);
+            PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(p), (int)_countClick);
+            PlayerPrefs.DeleteKey(LevelMgr.GetKeyTimeCount(p));
+            PlayerPrefs.DeleteKey(LevelMgr.GetKeyTimeRemain(p));
+            PlayerPrefs.Save();
+            _pnLoading.SetActive(true);
+            _imgLoadingBar.fillAmount = 0;
+            StartCoroutine(IELoading());
+            _videoSplash.Play();
+        }
+
+        private void OnLose()
+        {
+            _pnRate.SetActive(false);
+            OnShowLose();
+        }
+
+        private void ShowRate()
+        {
+            _pnRate.SetActive(true);
+        }
+
+        private IEnumerator IEStartLevel()
+        {
+            yield return new WaitForSeconds(0.1f);
+            _levelStart = true;
+            _timeBeginLevel = DateTime.Now;
+            OnClickNext();
+        }
+        
+        private void OnPlaySplash()
+        {
+            _videoSplash.gameObject.SetActive(true);
+            _videoSplash.playbackSpeed = _videoSplash.length - _videoSplash.time < 4 ? 1.5f : 0.8f;
+            _videoSplash.time = 0;
+            _pnLoading.SetActive(true);
+            StartCoroutine(IELoading());
+        }
+
+        private void OnHideHome()
+        {
+            print(_heartPos);
+            _pnHome.GetComponent<Animator>().SetTrigger("OUT");
+        }
+        
+        private IEnumerator IEShowComplete()
+        {
+            yield return new WaitForSeconds(.5f);
+            AudiosMgr.Instance.PlaySong(AudiosMgr.Instance.AudioSource_1, 2);
+            _fxConfety.gameObject.SetActive(true);
+            _fxConfety.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
+            _fxConfety.Play();
+            _prfLevels[_currentLevel].ShowComplete();
+            yield return new WaitForSeconds(.5f);
+            _pnHome.SetActive(false);
+            yield return new WaitForSeconds(.5f);
+            OnShowComplete();
+            yield return new WaitForSeconds(3f);
+            _animEndGame.gameObject.SetActive(true);
+            UpdateScore();
+        }
+    }
+}

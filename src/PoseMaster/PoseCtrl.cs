@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using Com.IxneLix.AudioBankTemplate;
+using DG.Tweening;
+using IxneLixKingsEng24h;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace PoseMaster
+{
+public class PoseCtrl : MonoBehaviour
+{
+    public bool Complete
+    {
+        get
+        {
+            return this._hasComplete;
+        }
+    }
+
+    public int CurPose
+    {
+        get
+        {
+            return this._currentPose;
+        }
+    }
+	public int TruePose
+    {
+        get
+        {
+            return this._truePose;
+        }
+    }
+
+    private void Awake()
+    {
+        this._myAnim = base.GetComponent<Animator>();
+        this._myCollider = base.GetComponent<BoxCollider2D>();
+        this._beginPos = base.transform.position;
+
+        float minSuggestY = Config.SetupYScreen(4.5f, 7.7f);
+        this._minY = minSuggestY + 0.5f;
+    }
+
+	private void OnEnable()
+	{
+		SignalManager.AddListener(Const.NAME_IP, new SignalManager.SignalHandler(this.HandleChangePose));
+		SignalManager.AddListener(Const.NAME_IQ, new SignalManager.SignalHandler(this.HandleShowSuggest));
+		SignalManager.AddListener(Const.NAME_IR, new SignalManager.SignalHandler(this.HandleUnusedSignal));
+		SignalManager.AddListener(Const.NAME_IT, new SignalManager.SignalHandler(this.HandleEndGame));
+	}
+
+	private void OnDestroy()
+	{
+		SignalManager.RemoveListener(Const.NAME_IP, new SignalManager.SignalHandler(this.HandleChangePose));
+		SignalManager.RemoveListener(Const.NAME_IQ, new SignalManager.SignalHandler(this.HandleShowSuggest));
+		SignalManager.RemoveListener(Const.NAME_IR, new SignalManager.SignalHandler(this.HandleUnusedSignal));
+		SignalManager.RemoveListener(Const.NAME_IT, new SignalManager.SignalHandler(this.HandleEndGame));
+	}
+
+	private void EndGame()
+	{
+	}
+
+	private void OnMouseDown()
+	{
+		this._hasComplete = false;
+		this._hasDrag = false;
+		Vector3 position = Vector3.zero;
+		if (Camera.main)
+		{
+			position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			position.z = 0;
+		}
+		this._offset = position - base.transform.position;
+		if (Time.time > this._timeClick)
+		{
+			this._timeClick = Time.time + 0.2f;
+			this._myAnim.SetTrigger("Tick");
+		}
+	}
+
+	private void OnMouseDrag()
+	{
+		if (Game.hasChangePos || this._hasComplete)
+		{
+			return;
+		}
+		Vector3 position = Vector3.zero;
+		if (Camera.main)
+		{
+			position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			position.z = 0;
+		}
+		Vector3 vector = position - this._offset;
+		vector.y = Mathf.Clamp(vector.y, this._minY, base.transform.position.y);
+
+		base.transform.position = vector;
+	}
+
+	private void OnMouseUp()
+	{
+	}
+
+	private void OnChangePose()
+	{
+		this._beginPos = base.transform.position;
+
+		float minSuggestY = Config.SetupYScreen(4.5f, 7.7f);
+		this._minY = minSuggestY + 0.5f;
+		this._myCollider.enabled = true;
+	}
+
+	private void OnShowSuggest()
+	{
+		if (!this._hasComplete)
+		{
+			this._myAnim.SetTrigger("Idle");
+		}
+	}
+
+	private void HandleChangePose(Component sender, object param)
+	{
+		this.OnChangePose();
+	}
+
+	private void HandleShowSuggest(Component sender, object param)
+	{
+		this.OnShowSuggest();
+	}
+
+	private void HandleUnusedSignal(Component sender, object param)
+	{
+	}
+
+	private void HandleEndGame(Component sender, object param)
+	{
+		this.EndGame();
+	}
+
+	[SerializeField]
+	private List<Sprite> _listPose;
+
+	[SerializeField]
+	private SpriteRenderer _sprPose;
+
+	[SerializeField]
+	private int _truePose;
+
+	[SerializeField]
+	private int _currentPose;
+
+	[SerializeField]
+	private Transform _rightPosition;
+
+	private float _timeClick;
+
+	private Animator _myAnim;
+
+	private Vector3 _offset;
+
+	private Vector3 _beginPos;
+
+	private bool _hasComplete;
+
+	private bool _hasDrag;
+
+	private BoxCollider2D _myCollider;
+
+	private float _minY;
+}
+}

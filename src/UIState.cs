@@ -1,0 +1,8 @@
+/*
+ * MonoBehaviour that only exposes a LogScroller reference for assignment in the Inspector.
+ */
+using UnityEngine;
+
+public class UIState : MonoBehaviour {
+    public LogScroller logScroller;
+}
