@@ -157,7 +157,7 @@ namespace PoseMaster
             {
                 // Polling stops when no game controller instance exists, and the bee is then left
                 // alone.
-                if (PoseMasterGameController.HasInstance == false)
+                if (GameMgr.Instance == null)
                 {
                     break;
                 }

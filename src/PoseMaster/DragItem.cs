@@ -77,7 +77,7 @@ namespace PoseMaster
         {
 
 
-            if (PoseMaster_Manager.Instance.SoundOn == true && _hasDrag == false)
+            if (SoundManager.Instance.SoundOn == true && _hasDrag == false)
             {
                 _hasDrag = true;
             }

@@ -8,6 +8,7 @@ namespace PoseMaster
 	{
 		private void Start()
 		{
+			this._myCollider = base.GetComponent<BoxCollider2D>();
 			if (this._hasTruePose && this._truePose != null)
 			{
 				this._sprEgg.DOColor(Color.white, 1.5f);
@@ -50,11 +51,11 @@ namespace PoseMaster
 			bool flag = this._hasTruePose && this._truePose != null;
 			if (flag)
 			{
-				GamePlayController.PlaySfx(Sfx.SFX_DRAG_ITEM, 0f);
+				SoundManager.Instance.OnPlaySound(SoundType.PoseTouch);
 			}
 			else
 			{
-				GamePlayController.PlaySfx(Sfx.SFX_DRAG_ITEM_2, 0f);
+				SoundManager.Instance.OnPlaySound(SoundType.Shocked);
 			}
 			Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			position.z = base.transform.position.z;
@@ -116,7 +117,7 @@ namespace PoseMaster
 			}
 		}
 
-		private void OnHint()
+		private void OnHint(Component sender, object param)
 		{
 			bool flag = this._hasTruePose && this._truePose != null && !this._hasComplete;
 			if (flag)
@@ -163,6 +164,7 @@ namespace PoseMaster
 
 		private bool _hasDrag;
 
+		[SerializeField]
 		private bool _hasTruePose;
 
 		private BoxCollider2D _myCollider;

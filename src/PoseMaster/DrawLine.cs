@@ -73,7 +73,7 @@ namespace PoseMaster
 				vector.z = 1f;
 				vector.y = Mathf.Clamp(vector.y, -4f, float.MaxValue);
 				vector.x = Mathf.Clamp(vector.x, -GameConfigs.HALF_SCREEN_WIDTH + 0.5f, GameConfigs.HALF_SCREEN_WIDTH - 0.5f);
-				this._lineDetector.position = vector;
+				this._lineDetector.transform.position = vector;
 				bool levelComplete = this._levelComplete;
 				if (!levelComplete)
 				{
@@ -86,7 +86,7 @@ namespace PoseMaster
 							return;
 						}
 						this._isDraw = true;
-						this._lineDetector.SetActive(true);
+						this._lineDetector.gameObject.SetActive(true);
 						this.CreateLine();
 					}
 					else
@@ -97,7 +97,7 @@ namespace PoseMaster
 							this._isDraw = false;
 							this.ClearLine();
 							EventDispatcher.post(this, GameEvent.TIMEUP_SHIP, 60f);
-							this._lineDetector.SetActive(false);
+							this._lineDetector.gameObject.SetActive(false);
 						}
 					}
 					bool isDraw = this._isDraw;
@@ -129,7 +129,7 @@ namespace PoseMaster
 			this.lineRenderer.SetPosition(0, this.fingerPosition[0]);
 			this.lineRenderer.SetPosition(1, this.fingerPosition[1]);
 			this.edgeCollider.points = this.fingerPosition.ToArray();
-			string maxStr = GameConfig.Instance.LevelDatas.GetJsonData(GameplayManager.Instance.CurrentLevel.ToString())["maxSeconds"].str;
+			string maxStr = GameConfig.Instance.LevelDatas.GetJsonData(GameMgr.Instance.CurrentLevel.ToString())["maxSeconds"].str;
 			float lineTime = float.Parse(maxStr, CultureInfo.InvariantCulture);
 			this._lineDetector.CreateLine(lineTime);
 		}

@@ -113,6 +113,7 @@ namespace PoseMaster
             
             _animSplash.gameObject.SetActive(false);
             _pnLoading.SetActive(false);
+            yield return IEStartLevel();
         }
 
         private void Update()
@@ -128,8 +129,7 @@ namespace PoseMaster
                 {
                     _pnRate.SetActive(false);
                     _levelStart = false;
-                    AudiosMgr.Instance.PlaySfxTimeOut();
-                    AudiosMgr.Instance.StopSfxLoadingBar();
+                    SoundManager.Instance.OnPlaySound(SoundType.LevelFail);
                     _prfLevels[_currentLevel].ShowTimeOut();
                     _prfLevels[_currentLevel]._timeRemain = -1;
                     _txtTimeRemain.text = "00:00";
@@ -225,7 +225,7 @@ namespace PoseMaster
             var tmpPreviousRect = RectTransformUtility.CalculateRelativeRectTransformBounds(upRect).size;
             var tmpScale = new Vector2(1600f / tmpPreviousRect.x, 1600f / tmpPreviousRect.x);
             _rawScreenshot.rectTransform.sizeDelta =
-                new Vector2(1600f, upRect.rect.y * tmpScale.x);
+                new Vector2(1600f, upRect.rect.height * tmpScale.x);
             _rawScreenshot.rectTransform.anchorMin = _rawScreenshot.rectTransform.anchorMax = _rawScreenshot.rectTransform.pivot = new Vector2(.5f, 1f);
             _rawScreenshot.rectTransform.localPosition =
                 new Vector3(0f, -(upRect.rect.y - upRect.sizeDelta.y) * tmpScale.x, 0f);
@@ -288,11 +288,13 @@ namespace PoseMaster
 
         public void OnClickHintLevel()
         {
+            if (!_levelStart) return;
             _prfLevels[_currentLevel]._pnHint.Hint();
         }
 
         public void OnClickSkipLevel()
         {
+            if (!_levelStart) return;
             _prfLevels[_currentLevel].SkipLevel();
         }
 
@@ -425,7 +427,7 @@ namespace PoseMaster
         private IEnumerator IEShowComplete()
         {
             yield return new WaitForSeconds(.5f);
-            AudiosMgr.Instance.PlaySong(AudiosMgr.Instance.AudioSource_1, 2);
+            SoundManager.Instance.OnPlaySound(SoundType.LevelComplete);
             _fxConfety.gameObject.SetActive(true);
             _fxConfety.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
             _fxConfety.Play();

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using Observer;
 
 namespace PoseMaster
 {
@@ -21,25 +22,35 @@ namespace PoseMaster
         [Il2CppDummyDll.Address(RVA = "0x3C3CA8", Offset = "0x3C3CA8", VA = "0x3C3CA8")]
         private void Start()
         {
+            _allPose = new List<PoseCtrl>();
+            foreach (var pose in GetComponentsInChildren<PoseCtrl>())
+                OnAddPose(pose);
+            this.RegisterListener(EventID.OnCheckComplete, (sender, param) => OnCheckComplete());
         }
 
         [Il2CppDummyDll.Token(Token = "0x6000283")]
         [Il2CppDummyDll.Address(RVA = "0x3C3DA8", Offset = "0x3C3DA8", VA = "0x3C3DA8")]
         private void OnAddPose(PoseCtrl pose)
         {
+            _allPose.Add(pose);
         }
 
         [Il2CppDummyDll.Token(Token = "0x6000284")]
         [Il2CppDummyDll.Address(RVA = "0x3C3EB4", Offset = "0x3C3EB4", VA = "0x3C3EB4")]
         private void OnCheckComplete()
         {
+            if (_allPose.Count > 0 && _allPose.TrueForAll(pose => pose.Complete))
+                StartCoroutine(CompleteLevelRoutine());
         }
 
         [Il2CppDummyDll.Token(Token = "0x6000286")]
         [Il2CppDummyDll.Address(RVA = "0x3C403C", Offset = "0x3C403C", VA = "0x3C403C")]
         private IEnumerator CompleteLevelRoutine()
         {
-            return null;
+            _objHeart.SetActive(true);
+            GameMgr.Instance.CacheHeartPos(_objHeart.transform.position);
+            yield return new WaitForSeconds(0.5f);
+            GameMgr.Instance.OnLevelComplete();
         }
     }
 }

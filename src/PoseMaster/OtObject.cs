@@ -38,6 +38,7 @@ public class OtObject : MonoBehaviour
 
 	private void EndGame()
 	{
+		this._myCollider.enabled = false;
 	}
 
 	private void OnMouseDown()

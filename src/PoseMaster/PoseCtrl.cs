@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Com.IxneLix.AudioBankTemplate;
 using DG.Tweening;
 using IxneLixKingsEng24h;
+using Observer;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -62,6 +63,7 @@ public class PoseCtrl : MonoBehaviour
 
 	private void EndGame()
 	{
+		this._myCollider.enabled = false;
 	}
 
 	private void OnMouseDown()
@@ -102,6 +104,24 @@ public class PoseCtrl : MonoBehaviour
 
 	private void OnMouseUp()
 	{
+		if (Game.hasChangePos || this._hasComplete)
+		{
+			return;
+		}
+		if (Mathf.Abs(base.transform.position.y - this._rightPosition.position.y) > 0.001f)
+		{
+			this._myAnim.SetTrigger("Idle");
+			return;
+		}
+		this._myCollider.enabled = false;
+		this._currentPose = this._truePose;
+		this._sprPose.sprite = this._listPose[this._currentPose];
+		base.transform.DOMove(this._rightPosition.position, 0.3f, false).OnComplete(delegate()
+		{
+			this._myAnim.SetTrigger("Tik");
+		});
+		this._hasComplete = true;
+		this.PostEvent(EventID.OnCheckComplete);
 	}
 
 	private void OnChangePose()

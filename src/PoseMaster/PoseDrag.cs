@@ -39,6 +39,7 @@ public class PoseDrag : MonoBehaviour
 
 	private void EndGame()
 	{
+		this._myCollider.enabled = false;
 	}
 
 	private void OnMouseDown()
@@ -73,7 +74,7 @@ public class PoseDrag : MonoBehaviour
 	private void OnMouseUp()
 	{
 		if (Game.hasChangePos || this._hasComplete || !this._sprPose || !this._rightPosition || !this._hasRightPose) return;
-		if (Mathf.Abs(base.transform.localPosition.y - this._rightPosition.localPosition.y) > 0.001f)
+		if (Mathf.Abs(base.transform.parent.localPosition.y - this._rightPosition.localPosition.y) > 0.001f)
 		{
 			this._myAnim.SetTrigger("Idle");
 		}

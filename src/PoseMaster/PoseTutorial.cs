@@ -147,7 +147,7 @@ public class PoseTutorial : MonoBehaviour
 				{
 					this._myAnim.SetTrigger("Tik");
                 }
-				base.DOKill(false);
+				this.DOKill(false);
 			});
 			this._hasComplete = true;
 		}

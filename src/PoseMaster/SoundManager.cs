@@ -13,6 +13,7 @@ namespace PoseMaster
                 return _instance;
             }
         }
+        public bool SoundOn => _soundOn;
         [SerializeField] private AudioSource _audioBG;
         [SerializeField] private AudioSource _audioCommon;
         [SerializeField] private List<Sound> _totalSound;
@@ -55,8 +56,8 @@ namespace PoseMaster
             {
                 return;
             }
-            var sound = _totalSound.Find(x => x.type == type);
-            _audioCommon.clip = sound.audioClip;
+            var sound = _totalSound.Find(x => x.Type == type);
+            _audioCommon.clip = sound.Audio;
             _audioCommon.Play();
         }
         private void OnClickSound()

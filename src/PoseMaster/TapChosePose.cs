@@ -1,7 +1,7 @@
 /*
- * Holds inspector settings for a tutorial step where a pose is picked by tapping: a renderer,
- * candidate sprites, a correct-pose index, a change interval and right and wrong animators. Start
- * and Update have no body.
+ * A tutorial step where a pose is picked by tapping: _sprPose steps through _listPose every
+ * _timeChangePose seconds until a tap on _rightPose plays _animRight and completes it; a tap on
+ * another pose plays _animWrong.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,12 +22,33 @@ namespace PoseMaster
         private float _countTime;
         void Start()
         {
-
+            _sprPose.sprite = _listPose[_countIndex];
         }
 
         // Update is called once per frame
         void Update()
         {
+            if (_hasComplete)
+            {
+                return;
+            }
+            _countTime += Time.deltaTime;
+            if (_countTime >= _timeChangePose)
+            {
+                _countTime = 0;
+                _countIndex = (_countIndex + 1) % _listPose.Count;
+                _sprPose.sprite = _listPose[_countIndex];
+            }
+        }
+
+        private void OnMouseDown()
+        {
+            if (_hasComplete)
+            {
+                return;
+            }
+            _hasComplete = _countIndex == _rightPose;
+            (_hasComplete ? _animRight : _animWrong).SetTrigger("Play");
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * Keeps a hand-tap prefab and a BoxCollider2D for the level 0 tutorial. Start, Update and
- * OnShowHandTap have no body, so the prefab is never instantiated here.
+ * The level 0 tutorial: a hand tap from _prfHandTap shows over the pose that _poseCtrl belongs to
+ * until that pose is done and its collider is off.
  */
 using UnityEngine;
 
@@ -10,21 +10,26 @@ namespace PoseMaster
     {
         [SerializeField] private GameObject _prfHandTap;
         [SerializeField] private BoxCollider2D _poseCtrl;
+        private GameObject _handTap;
         // Start is called before the first frame update
         void Start()
         {
-
+            OnShowHandTap();
         }
 
         // Update is called once per frame
         void Update()
         {
-
+            if (_handTap && !_poseCtrl.enabled)
+            {
+                Destroy(_handTap);
+            }
         }
 
         private void OnShowHandTap()
         {
-           
+            _handTap = Instantiate(_prfHandTap, transform);
+            _handTap.transform.position = _poseCtrl.transform.position;
         }
     }
 }

@@ -1,0 +1,36 @@
+/*
+ * Game events of the drag-and-tap and draw-line levels: di adds a callback, df removes it, and
+ * post calls every callback of the event with its sender and payload.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SolitaireCore
+{
+    public enum GameEvent
+    {
+        HINT, SHORT_TIME_GAME, BOOM_EFFECT, COMPLETE, END_GAME, TIMEUP_SHIP
+    }
+
+    public static class EventDispatcher
+    {
+        public delegate void Callback(Component sender, object param);
+
+        private static readonly Dictionary<GameEvent, Callback> _callbacks = new Dictionary<GameEvent, Callback>();
+
+        public static void di(GameEvent gameEvent, Callback callback)
+        {
+            _callbacks[gameEvent] = _callbacks.GetValueOrDefault(gameEvent) + callback;
+        }
+
+        public static void df(GameEvent gameEvent, Callback callback)
+        {
+            _callbacks[gameEvent] = _callbacks.GetValueOrDefault(gameEvent) - callback;
+        }
+
+        public static void post(Component sender, GameEvent gameEvent, object param)
+        {
+            _callbacks.GetValueOrDefault(gameEvent)?.Invoke(sender, param);
+        }
+    }
+}
