@@ -34,10 +34,11 @@ namespace UnityHost
         // Builds a scene: Awake and OnEnable run once every object and field is set.
         public static void Load(Action build)
         {
+            int before = GameObject.all.Count;
             Object.deferMessages++;
             try { build(); }
             finally { Object.deferMessages--; }
-            foreach (var go in GameObject.all.Where(g => !g.transform.parent && !g.isAsset).ToList()) go.SendActivation(go.activeInHierarchy);
+            foreach (var go in GameObject.all.Skip(before).Where(g => !g.transform.parent && !g.isAsset).ToList()) go.SendActivation(go.activeInHierarchy);
         }
 
         public static GameObject Obj(string name, GameObject parent = null, bool ui = false, bool active = true)
