@@ -68,15 +68,6 @@ namespace UnityHost
 
         public static T Get<T>(object target, string field) => (T)Field(target, field).GetValue(target);
 
-        public static object Call(object target, string method, params object[] args)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var m = t.GetMethod(method, Any | BindingFlags.DeclaredOnly);
-                if (m != null) return m.Invoke(target, args);
-            }
-            throw new MissingMethodException(target.GetType().Name, method);
-        }
 
         static FieldInfo Field(object target, string name)
         {

@@ -82,7 +82,7 @@ namespace UnityEngine
     {
         Vector3[] _positions = new Vector3[0];
         public float startWidth, endWidth;
-        public Color startColor, endColor;
+        public Color startColor;
 
         public int positionCount
         {

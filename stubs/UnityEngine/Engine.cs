@@ -13,12 +13,9 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum TouchPhase { Began, Moved, Ended }
-
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     // Mouse button 0 and touch 0 follow the host's press, drag and release.
@@ -34,7 +31,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index)
         {
             if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-            return new Touch { position = mousePosition, phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : TouchPhase.Moved };
+            return new Touch { position = mousePosition };
         }
     }
 

@@ -62,15 +62,10 @@ namespace UnityEngine.Video
         public event EventHandler prepareCompleted;
         public float playbackSpeed = 1;
         public double length, time;
-        public bool isPrepared { get; private set; }
         public bool isPlaying { get; private set; }
 
         // Preparing takes until the next frame; then prepareCompleted is raised.
-        public void Prepare() => MainThread.Post(() =>
-        {
-            isPrepared = true;
-            prepareCompleted?.Invoke(this);
-        });
+        public void Prepare() => MainThread.Post(() => prepareCompleted?.Invoke(this));
 
         public void Play() => isPlaying = true;
     }

@@ -40,6 +40,7 @@ namespace PoseMaster.Tests
             Host.Run(1.2f, true);
             Assert.Equal("00:00", TimeText(scene));
             Assert.Equal("LevelFail", LastSound(scene));
+            Assert.False(scene.Game.GetComponentInChildren<PoseCtrl>().GetComponent<BoxCollider2D>().enabled);
             Assert.Equal(1, Of<int>(scene.Game, "_countPlay"));
             Assert.Equal(ads, MaxSdk.InterstitialRequests);
 

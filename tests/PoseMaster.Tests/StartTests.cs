@@ -28,6 +28,8 @@ namespace PoseMaster.Tests
             Assert.Equal(LastFetchStatus.Success, config.Info.LastFetchStatus);
             Assert.True(config.GetValue("force_update").BooleanValue);
             Assert.True(scene.Home.gameObject.activeSelf);
+            Host.Frame();
+            Assert.Equal("idle", Of<Spine.Unity.SkeletonGraphic>(scene.Home, "_skelLogo").AnimationState.GetCurrent(0).Animation);
         }
 
         [Fact]
