@@ -35,9 +35,9 @@ namespace PoseMaster.Tests
             PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(0), 18);
             var scene = Playing();
             int ads = MaxSdk.InterstitialRequests;
-            Host.Run(1f, true);
+            Host.Run(0.5f, true);
             Assert.Equal("00:01", TimeText(scene));
-            Host.Run(1.2f, true);
+            Host.Run(1.7f, true);
             Assert.Equal("00:00", TimeText(scene));
             Assert.Equal("LevelFail", LastSound(scene));
             Assert.False(scene.Game.GetComponentInChildren<PoseCtrl>().GetComponent<BoxCollider2D>().enabled);
