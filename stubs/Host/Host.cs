@@ -130,8 +130,7 @@ namespace UnityHost
                 {
                     var scripts = go.GetComponentsInChildren<MonoBehaviour>(true);
                     foreach (var mb in scripts.Where(m => m.awoken && m.enabled && m.gameObject.activeInHierarchy)) mb.Send("OnDisable");
-                    foreach (var t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.destroyed = true;
-                    foreach (var c in go.GetComponentsInChildren<Component>(true)) c.destroyed = true;
+                    foreach (var c in go.GetComponentsInChildren<Component>(true)) c.destroyed = c.gameObject.destroyed = true;
                     foreach (var mb in scripts.Where(m => m.awoken)) mb.Send("OnDestroy");
                     go.transform.parent?.children.Remove(go.transform);
                     GameObject.all.RemoveAll(g => g.destroyed);

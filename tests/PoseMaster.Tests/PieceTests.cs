@@ -12,15 +12,6 @@ namespace PoseMaster.Tests
 {
     public class PieceTests : SceneTest
     {
-        static GameObject Piece(string name, Vector3 at, GameObject parent = null)
-        {
-            var piece = Host.Obj(name, parent);
-            piece.transform.position = at;
-            Host.Add<Animator>(piece);
-            Host.Add<BoxCollider2D>(piece);
-            return piece;
-        }
-
         static List<string> Triggers(Component c) => c.GetComponent<Animator>().Triggers;
 
         static string At(GameObject go) => ((Vector2)go.transform.position).ToString();

@@ -55,6 +55,16 @@ namespace PoseMaster.Tests
 
         protected static string LastSound(GameScene scene) => Of<AudioSource>(scene.Sound, "_audioCommon").clip?.name;
 
+        // A piece the player can touch: an animator and a collider at a world point.
+        protected static GameObject Piece(string name, Vector3 at, GameObject parent = null)
+        {
+            var piece = Host.Obj(name, parent);
+            piece.transform.position = at;
+            Host.Add<Animator>(piece);
+            Host.Add<BoxCollider2D>(piece);
+            return piece;
+        }
+
         protected static GameObject Camera()
         {
             var camera = Host.Obj("Main Camera");

@@ -18,10 +18,7 @@ namespace PoseMaster.Tests
         // A pose of level 1's kind, made complete by the player's drag to its floor.
         static PoseCtrl Pose(out GameObject go)
         {
-            go = Host.Obj("Pose");
-            go.transform.position = new Vector3(0, 8);
-            Host.Add<Animator>(go);
-            Host.Add<BoxCollider2D>(go);
+            go = Piece("Pose", new Vector3(0, 8));
             var right = Host.Obj("Right");
             right.transform.position = new Vector3(0, 5);
             return Host.Add<PoseCtrl>(go, "_listPose", new List<Sprite> { Host.Sprite("a") }, "_sprPose", Host.Add<SpriteRenderer>(go), "_rightPosition", right.transform);
