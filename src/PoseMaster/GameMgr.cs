@@ -71,7 +71,7 @@ namespace PoseMaster
         {
             _pnLoading.SetActive(false);
             _btnNext.interactable = false;
-            _currentLevel = this._prfLevels.IndexOf(_prfLevels[0]);
+            _currentLevel = Math.Min(LevelCleared, _prfLevels.Count - 1);
             OnLoadLevel(_currentLevel);
             _rawScreenshot.gameObject.SetActive(false);
             _timeBeginLevel = DateTime.Now;
@@ -175,6 +175,10 @@ namespace PoseMaster
 
         public void OnLoadLevel(int lv)
         {
+            _levelStart = false;
+            _rawScreenshot.gameObject.SetActive(false);
+            _fxConfety.gameObject.SetActive(false);
+            _animEndGame.gameObject.SetActive(false);
             if (_objLevel !=null) Destroy(_objLevel);
             Debug.Log(_prfLevels[lv].gameObject.name);
             _objLevel = Instantiate(_prfLevels[lv].gameObject, this.transform);
@@ -384,6 +388,7 @@ namespace PoseMaster
             PlayerPrefs.DeleteKey(LevelMgr.GetKeyTimeCount(p));
             PlayerPrefs.DeleteKey(LevelMgr.GetKeyTimeRemain(p));
             PlayerPrefs.Save();
+            OnLoadLevel(p);
             _pnLoading.SetActive(true);
             _imgLoadingBar.fillAmount = 0;
             StartCoroutine(IELoading());

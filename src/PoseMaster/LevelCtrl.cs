@@ -18,6 +18,8 @@ namespace PoseMaster
         [Il2CppDummyDll.FieldOffset(Offset = "0x10")]
         private List<PoseCtrl> _allPose;
 
+        private System.Action<Component, object> _onCheckComplete;
+
         [Il2CppDummyDll.Token(Token = "0x6000282")]
         [Il2CppDummyDll.Address(RVA = "0x3C3CA8", Offset = "0x3C3CA8", VA = "0x3C3CA8")]
         private void Start()
@@ -25,7 +27,12 @@ namespace PoseMaster
             _allPose = new List<PoseCtrl>();
             foreach (var pose in GetComponentsInChildren<PoseCtrl>())
                 OnAddPose(pose);
-            this.RegisterListener(EventID.OnCheckComplete, (sender, param) => OnCheckComplete());
+            this.RegisterListener(EventID.OnCheckComplete, _onCheckComplete = (sender, param) => OnCheckComplete());
+        }
+
+        private void OnDestroy()
+        {
+            this.RemoveListener(EventID.OnCheckComplete, _onCheckComplete);
         }
 
         [Il2CppDummyDll.Token(Token = "0x6000283")]

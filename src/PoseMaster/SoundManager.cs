@@ -45,7 +45,7 @@ namespace PoseMaster
             _btnVibrate?.Init();
             _btnVibrate?.AddListener(OnClickVibrate);
 
-            _btnMusic?.OnSet(_musicOn);
+            OnSetMusic(_musicOn);
             _btnSound?.OnSet(_soundOn);
             _btnVibrate?.OnSet(_vibrateOn);
         }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Firebase.Analytics;
 using PoseMaster;
@@ -90,25 +92,56 @@ namespace PoseMaster.Tests
         }
 
         [Fact]
-        public void AJustLoadedLevelIsNeitherSkippedNorHintedAndStaysPlayable()
+        public void ALevelLoadedMidLevelIsNeitherSkippedNorHintedNorTimedAndStaysPlayable()
         {
-            var scene = PlayingLevel2();
+            var scene = Playing();
+            Host.Click(scene.BtnContinue.gameObject);
             Host.Run(5f);
-            Assert.Equal(1, scene.Game.LevelCleared);
+            Assert.Equal(0, scene.Game.LevelCleared);
             Assert.Equal(0, scene.LineLevel._countHint);
             Assert.False(HandTut(scene).activeSelf);
+            Assert.False(Of<bool>(scene.Game, "_levelStart"));
             Host.Press(null, new Vector3(0, 4));
             Assert.Equal(2, scene.Game.GetComponentInChildren<LineRenderer>().positionCount);
+        }
+
+        [Fact]
+        public void PlayStartsTheFirstLevelNotClearedOrTheLastOnceAllAre()
+        {
+            PlayerPrefs.SetInt("LEVEL_KEY", 1);
+            Assert.Equal(1, Playing().Game.CurrentLevel);
+            Host.Reset(false);
+            PlayerPrefs.SetInt("LEVEL_KEY", 2);
+            Assert.Equal(1, Playing().Game.CurrentLevel);
+        }
+
+        [Fact]
+        public void ReplayAfterATimeOutStartsTheLevelAfresh()
+        {
+            PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(0), 19);
+            var scene = Playing();
+            Host.Run(1.2f, true);
+            Assert.Equal("LevelFail", LastSound(scene));
+            Host.Click(scene.BtnReplay.gameObject);
+            Host.Run(1.5f);
+            Solve(scene);
+            Host.Run(5.5f);
+            Assert.Equal(1, scene.Game.LevelCleared);
+        }
+
+        static void Solve(Example.GameScene scene)
+        {
+            var pose = scene.Game.GetComponentInChildren<PoseCtrl>();
+            Host.Press(pose.gameObject, pose.transform.position);
+            Host.Drag(pose.gameObject, new Vector3(0, 2));
+            Host.Release(pose.gameObject);
         }
 
         [Fact]
         public void SolvingALevelShowsTheWinTakesAScreenshotAndSavesTheProgress()
         {
             var scene = Playing();
-            var pose = scene.Game.GetComponentInChildren<PoseCtrl>();
-            Host.Press(pose.gameObject, pose.transform.position);
-            Host.Drag(pose.gameObject, new Vector3(0, 2));
-            Host.Release(pose.gameObject);
+            Solve(scene);
             Host.Run(1f);
             Assert.Equal(Vector3.zero.ToString(), Of<Vector3>(scene.Game, "_heartPos").ToString());
             Assert.True(Of<ParticleSystem>(scene.Game, "_fxConfety").isPlaying);
@@ -125,6 +158,20 @@ namespace PoseMaster.Tests
             Assert.Equal("cleared", items[0].ImgBG.sprite.name);
             Assert.True(items[0].TickDone.activeSelf);
             Assert.Equal("current", items[1].ImgBG.sprite.name);
+
+            var console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            Host.Click(scene.BtnReplay.gameObject);
+            Assert.False(Of<RawImage>(scene.Game, "_rawScreenshot").gameObject.activeSelf);
+            Assert.False(Of<Animator>(scene.Game, "_animEndGame").gameObject.activeSelf);
+            Host.Run(1.5f);
+            Solve(scene);
+            Host.Run(5.5f);
+            Console.SetOut(console);
+            shot = (Texture2D)Of<RawImage>(scene.Game, "_rawScreenshot").texture;
+            Assert.All(new[] { 0, 720, 1439 }, row => Assert.Equal(230, shot.GetPixels32()[row * 1440 + 720].b));
+            Assert.DoesNotContain("Error", log.ToString());
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Apple;
 using Firebase.RemoteConfig;
+using MoreMountains.NiceVibrations;
 using PoseMaster;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,7 +66,9 @@ namespace PoseMaster.Tests
         [Fact]
         public void SettingsToggleShowAndSaveTheirStatesAndANewStartReadsThem()
         {
+            MMVibrationManager.Requested.Clear();
             var scene = Menu();
+            scene.Sound.OnPlayVibrate();
             Host.Click(scene.BtnSetting.gameObject);
             Assert.True(scene.Settings.activeSelf);
             foreach (var button in new[] { scene.BtnSound, scene.BtnMusic, scene.BtnVibrate }) Host.Click(button.gameObject);
@@ -82,8 +85,13 @@ namespace PoseMaster.Tests
             scene = Menu();
             Assert.Equal("BtnMusic off", scene.BtnMusic.GetComponent<Image>().sprite.name);
             Assert.Equal("BtnVibrate off", scene.BtnVibrate.GetComponent<Image>().sprite.name);
+            Assert.True(Of<AudioSource>(scene.Sound, "_audioBG").mute);
+            scene.Sound.OnPlayVibrate();
+            Assert.Equal(new[] { HapticTypes.MediumImpact }, MMVibrationManager.Requested);
             Host.Click(scene.BtnSetting.gameObject);
             Host.Click(scene.BtnSound.gameObject);
+            Host.Click(scene.BtnMusic.gameObject);
+            Assert.False(Of<AudioSource>(scene.Sound, "_audioBG").mute);
             Assert.Equal("BtnSound on", scene.BtnSound.GetComponent<Image>().sprite.name);
             scene.Sound.OnPlaySound(SoundType.NewLevel);
             Assert.Equal("NewLevel", LastSound(scene));
