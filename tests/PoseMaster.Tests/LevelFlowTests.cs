@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Firebase.Analytics;
 using PoseMaster;
@@ -124,24 +122,16 @@ namespace PoseMaster.Tests
             Assert.Equal("LevelFail", LastSound(scene));
             Host.Click(scene.BtnReplay.gameObject);
             Host.Run(1.5f);
-            Solve(scene);
+            Solve(scene.Game.GetComponentInChildren<PoseCtrl>());
             Host.Run(5.5f);
             Assert.Equal(1, scene.Game.LevelCleared);
-        }
-
-        static void Solve(Example.GameScene scene)
-        {
-            var pose = scene.Game.GetComponentInChildren<PoseCtrl>();
-            Host.Press(pose.gameObject, pose.transform.position);
-            Host.Drag(pose.gameObject, new Vector3(0, 2));
-            Host.Release(pose.gameObject);
         }
 
         [Fact]
         public void SolvingALevelShowsTheWinTakesAScreenshotAndSavesTheProgress()
         {
             var scene = Playing();
-            Solve(scene);
+            Solve(scene.Game.GetComponentInChildren<PoseCtrl>());
             Host.Run(1f);
             Assert.Equal(Vector3.zero.ToString(), Of<Vector3>(scene.Game, "_heartPos").ToString());
             Assert.True(Of<ParticleSystem>(scene.Game, "_fxConfety").isPlaying);
@@ -159,19 +149,18 @@ namespace PoseMaster.Tests
             Assert.True(items[0].TickDone.activeSelf);
             Assert.Equal("current", items[1].ImgBG.sprite.name);
 
-            var console = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            Host.Click(scene.BtnReplay.gameObject);
-            Assert.False(Of<RawImage>(scene.Game, "_rawScreenshot").gameObject.activeSelf);
-            Assert.False(Of<Animator>(scene.Game, "_animEndGame").gameObject.activeSelf);
-            Host.Run(1.5f);
-            Solve(scene);
-            Host.Run(5.5f);
-            Console.SetOut(console);
+            var log = Logged(() =>
+            {
+                Host.Click(scene.BtnReplay.gameObject);
+                Assert.False(Of<RawImage>(scene.Game, "_rawScreenshot").gameObject.activeSelf);
+                Assert.False(Of<Animator>(scene.Game, "_animEndGame").gameObject.activeSelf);
+                Host.Run(1.5f);
+                Solve(scene.Game.GetComponentInChildren<PoseCtrl>());
+                Host.Run(5.5f);
+            });
             shot = (Texture2D)Of<RawImage>(scene.Game, "_rawScreenshot").texture;
             Assert.All(new[] { 0, 720, 1439 }, row => Assert.Equal(230, shot.GetPixels32()[row * 1440 + 720].b));
-            Assert.DoesNotContain("Error", log.ToString());
+            Assert.DoesNotContain("Error", log);
         }
 
         [Fact]

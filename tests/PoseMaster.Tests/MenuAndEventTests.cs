@@ -93,13 +93,12 @@ namespace PoseMaster.Tests
         [Fact]
         public void CommonWarningLogsOnlyWhenItsConditionIsFalse()
         {
-            var console = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            Common.Warning(true, "kept quiet");
-            Common.Warning(false, "count is 0");
-            Console.SetOut(console);
-            Assert.Equal("Warning: count is 0" + Environment.NewLine, log.ToString());
+            var log = Logged(() =>
+            {
+                Common.Warning(true, "kept quiet");
+                Common.Warning(false, "count is 0");
+            });
+            Assert.Equal("Warning: count is 0" + Environment.NewLine, log);
         }
     }
 }

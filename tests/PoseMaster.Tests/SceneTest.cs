@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Example;
 using PoseMaster;
 using UnityEngine;
@@ -63,6 +64,25 @@ namespace PoseMaster.Tests
             Host.Add<Animator>(piece);
             Host.Add<BoxCollider2D>(piece);
             return piece;
+        }
+
+        // A pose of level 1's kind dragged by the player down to its floor.
+        protected static void Solve(PoseCtrl pose)
+        {
+            Host.Press(pose.gameObject, pose.transform.position);
+            Host.Drag(pose.gameObject, Vector3.zero);
+            Host.Release(pose.gameObject);
+        }
+
+        // What the engine logs while the steps run.
+        protected static string Logged(Action steps)
+        {
+            var console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            steps();
+            Console.SetOut(console);
+            return log.ToString();
         }
 
         protected static GameObject Camera()

@@ -24,13 +24,6 @@ namespace PoseMaster.Tests
             return Host.Add<PoseCtrl>(go, "_listPose", new List<Sprite> { Host.Sprite("a") }, "_sprPose", Host.Add<SpriteRenderer>(go), "_rightPosition", right.transform);
         }
 
-        static void Solve(PoseCtrl pose)
-        {
-            Host.Press(pose.gameObject, new Vector3(0, 8));
-            Host.Drag(pose.gameObject, new Vector3(0, 0));
-            Host.Release(pose.gameObject);
-        }
-
         [Fact]
         public void IntroHandShowsTheDragOverThePiecesThenHandsThemBack()
         {
