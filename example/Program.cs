@@ -21,7 +21,7 @@ Console.WriteLine($"Play: level {scene.Game.CurrentLevel + 1} started, {timeRema
 
 Host.Click(scene.BtnHint.gameObject);
 var pose = scene.Game.GetComponentInChildren<PoseCtrl>();
-Console.WriteLine($"Hint: {scene.PoseLevel._countHint} given, the pose shows {pose.GetComponent<Animator>().Triggers[^1]}");
+Console.WriteLine($"Hint: {scene.Game.GetComponentInChildren<Level>()._countHint} given, the pose shows {pose.GetComponent<Animator>().Triggers[^1]}");
 
 Host.Press(pose.gameObject, pose.transform.position);
 Host.Drag(pose.gameObject, new Vector3(0, 2));

@@ -22,6 +22,7 @@ namespace PoseMaster
         private Vector3 _beginPos;
         private bool _hasComplete = false;
         private BoxCollider2D _myCollider;
+        private System.Action<Component, object> _onChangePose, _onShowSuggest;
 
         /// <summary>
         /// Floor height, 1.7 world units above the bottom of the view. It is set in Awake and read
@@ -109,15 +110,15 @@ namespace PoseMaster
 
         void OnEnable()
         {
-            this.RegisterListener(EventID.OnChangePose, (sender, param) => OnChangePose());
-            this.RegisterListener(EventID.OnShowSuggest, (sender, param) => OnShowSuggest());
+            this.RegisterListener(EventID.OnChangePose, _onChangePose = (sender, param) => OnChangePose());
+            this.RegisterListener(EventID.OnShowSuggest, _onShowSuggest = (sender, param) => OnShowSuggest());
             this.StartCoroutine(this.IStart());
         }
 
         void OnDestroy()
         {
-            this.RemoveListener(EventID.OnChangePose, (sender, param) => OnChangePose());
-            this.RemoveListener(EventID.OnShowSuggest, (sender, param) => OnShowSuggest());
+            this.RemoveListener(EventID.OnChangePose, _onChangePose);
+            this.RemoveListener(EventID.OnShowSuggest, _onShowSuggest);
         }
 
         private void EndGame()
@@ -162,9 +163,8 @@ namespace PoseMaster
                     break;
                 }
 
-                // The floor test reads local y and the edge test reads world x. Both are compared
-                // against world-space values.
-                if (this.transform.localPosition.y <= _minY || this.transform.position.x <= 0.1f)
+                // Both tests read the world position, as the floor and the edge are world values.
+                if (this.transform.position.y <= _minY || this.transform.position.x <= 0.1f)
                 {
                     Destroy(this.gameObject);
                     break;

@@ -20,6 +20,7 @@ namespace PoseMaster
         private float _minY;
         
         private bool _hasComplete = false;
+        private System.Action<Component, object> _onHint, _onCheckComplete;
 
         void Start()
         {
@@ -56,14 +57,14 @@ namespace PoseMaster
 
         void OnEnable()
         {
-            this.RegisterListener(EventID.OnShowSuggest, (sender, param) => OnHint());
-            this.RegisterListener(EventID.OnCheckComplete, (sender, param) => EndGame());
+            this.RegisterListener(EventID.OnShowSuggest, _onHint = (sender, param) => OnHint());
+            this.RegisterListener(EventID.OnCheckComplete, _onCheckComplete = (sender, param) => EndGame());
         }
 
         void OnDestroy()
         {
-            this.RemoveListener(EventID.OnShowSuggest, (sender, param) => OnHint());
-            this.RemoveListener(EventID.OnCheckComplete, (sender, param) => EndGame());
+            this.RemoveListener(EventID.OnShowSuggest, _onHint);
+            this.RemoveListener(EventID.OnCheckComplete, _onCheckComplete);
         }
 
         private void EndGame()

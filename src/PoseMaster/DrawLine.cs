@@ -178,7 +178,7 @@ namespace PoseMaster
 
 		private void OnEndGame(Component sender, object param)
 		{
-			this._isDraw = false;
+			this.ClearLine();
 			this._levelComplete = true;
 		}
 

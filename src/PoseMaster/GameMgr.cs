@@ -121,7 +121,7 @@ namespace PoseMaster
             if (_levelStart)
             {
                 _timePlay = _fixTimePlay + (float)(DateTime.Now - _timeBeginLevel).TotalSeconds;
-                int totalTime = (int)TimeSpan.FromTicks(_prfLevels[_currentLevel].TimeRemain).TotalSeconds;
+                int totalTime = (int)TimeSpan.FromTicks(_objLevel.GetComponent<Level>().TimeRemain).TotalSeconds;
     
                 _imgSliceTimeRemain.fillAmount = 1 - _timePlay / totalTime;
                 
@@ -131,15 +131,15 @@ namespace PoseMaster
                     _levelStart = false;
                     SoundManager.Instance.OnPlaySound(SoundType.LevelFail);
                     _prfLevels[_currentLevel].ShowTimeOut();
-                    _prfLevels[_currentLevel]._timeRemain = -1;
+                    _objLevel.GetComponent<Level>()._timeRemain = -1;
                     _txtTimeRemain.text = "00:00";
-                    _prfLevels[_currentLevel].TimeRemain = -1;
-                    _prfLevels[_currentLevel].TimeCount = -1;
+                    _objLevel.GetComponent<Level>().TimeRemain = -1;
+                    _objLevel.GetComponent<Level>().TimeCount = -1;
                     return;
                 }
                 
-                _prfLevels[_currentLevel].TimeRemain = TimeSpan.FromSeconds(totalTime - _timePlay).Ticks;
-                _prfLevels[_currentLevel].TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
+                _objLevel.GetComponent<Level>().TimeRemain = TimeSpan.FromSeconds(totalTime - _timePlay).Ticks;
+                _objLevel.GetComponent<Level>().TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
                 _txtTimeRemain.text = TimeSpan.FromSeconds(totalTime - _timePlay).ToString(@"mm\:ss");
                 if (totalTime - _timePlay <= 10)
                 {
@@ -206,23 +206,23 @@ namespace PoseMaster
             GameObject objPlayer;
             Vector3 _posPlayer;
             
-            if(_prfLevels[_currentLevel].SceneSpine.skeletonGraphic != null)
+            if(_objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic != null)
             {
-                objPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.parent.gameObject;
-                _posPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.position;
-                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.parent.SetParent(_txtLevelStart.transform.parent);
-                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.transform.parent.position = _btnNext.transform.position;
-                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.startingAnimation = "hint-evil";
-                _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.AnimationState.SetAnimation(0, "hint-evil", true);
+                objPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.parent.gameObject;
+                _posPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.position;
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.parent.SetParent(_txtLevelStart.transform.parent);
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.parent.position = _btnNext.transform.position;
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.startingAnimation = "hint-evil";
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.AnimationState.SetAnimation(0, "hint-evil", true);
             }
             else
             {
-                objPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.parent.gameObject;
-                _posPlayer = _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.position;
-                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.parent.SetParent(_txtLevelStart.transform.parent);
-                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.transform.parent.position = _btnNext.transform.position;
-                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.startingAnimation = "hint-evil";
-                _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.AnimationState.SetAnimation(0, "hint-evil", true);
+                objPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.parent.gameObject;
+                _posPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.position;
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.parent.SetParent(_txtLevelStart.transform.parent);
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.parent.position = _btnNext.transform.position;
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.startingAnimation = "hint-evil";
+                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.AnimationState.SetAnimation(0, "hint-evil", true);
             }
 
             var upRect = _rawScreenshot.gameObject.transform.parent.parent.GetComponent<RectTransform>();
@@ -252,14 +252,17 @@ namespace PoseMaster
 
             RenderTexture.active = tmpTextureBackup;
             Camera.main.targetTexture = previousTargetTexture;
+            Destroy(tmpTexture);
+            Destroy(tmpCapture);
 
-            if(_prfLevels[_currentLevel].SceneSpine.skeletonGraphic != null) _prfLevels[_currentLevel].SceneSpine.skeletonGraphic.startingAnimation ="idle";
-            else _prfLevels[_currentLevel].SceneSpine.skeletonAnimation.startingAnimation ="idle";
-            objPlayer.transform.SetParent(_prfLevels[_currentLevel].parentSpineTransform);
+            if(_objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic != null) _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.startingAnimation ="idle";
+            else _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.startingAnimation ="idle";
+            objPlayer.transform.SetParent(_objLevel.GetComponent<Level>().parentSpineTransform);
             objPlayer.transform.position = _posPlayer;
             _rawScreenshot.gameObject.SetActive(true);
             _rawScreenshot.rectTransform.anchorMin =_rawScreenshot.rectTransform.anchorMax = _rawScreenshot.rectTransform.pivot =  Vector2.up;
             _rawScreenshot.rectTransform.localPosition = Vector2.zero;
+            Destroy(_rawScreenshot.texture);
             _rawScreenshot.texture = tmpResult;
         }
 
@@ -293,13 +296,13 @@ namespace PoseMaster
         public void OnClickHintLevel()
         {
             if (!_levelStart) return;
-            _prfLevels[_currentLevel]._pnHint.Hint();
+            _objLevel.GetComponent<Level>()._pnHint.Hint();
         }
 
         public void OnClickSkipLevel()
         {
             if (!_levelStart) return;
-            _prfLevels[_currentLevel].SkipLevel();
+            _objLevel.GetComponent<Level>().SkipLevel();
         }
 
         public void OnCountClick()
@@ -315,12 +318,12 @@ namespace PoseMaster
         {
             _levelStart = false;
             
-            PlayerPrefs.SetString(LevelMgr.GetKeyTimeRemain(_currentLevel), _prfLevels[_currentLevel].TimeRemain.ToString());
-            PlayerPrefs.SetString(LevelMgr.GetKeyTimeCount(_currentLevel), _prfLevels[_currentLevel].TimeCount.ToString());
+            PlayerPrefs.SetString(LevelMgr.GetKeyTimeRemain(_currentLevel), _objLevel.GetComponent<Level>().TimeRemain.ToString());
+            PlayerPrefs.SetString(LevelMgr.GetKeyTimeCount(_currentLevel), _objLevel.GetComponent<Level>().TimeCount.ToString());
             PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(_currentLevel), (int)_timePlay);
             PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(_currentLevel), (int)_countClick);
 
-            AnalyticsMgr.LogLevelScene("level_scene", LevelMgr.GetKeyLevelByLevelCurrent(_currentLevel), _levelRate, _countClick, (int)_timePlay, _prfLevels[_currentLevel]._countHint);
+            AnalyticsMgr.LogLevelScene("level_scene", LevelMgr.GetKeyLevelByLevelCurrent(_currentLevel), _levelRate, _countClick, (int)_timePlay, _objLevel.GetComponent<Level>()._countHint);
             
             _pnRate.SetActive(false);
             _pnHome.SetActive(false);
@@ -329,9 +332,9 @@ namespace PoseMaster
             _txtLevelStart.text = $"Ready?      Swipe right!\n To beat level {_currentLevel + 1}";
             
             if (long.TryParse(PlayerPrefs.GetString(LevelMgr.GetKeyTimeRemain(_currentLevel), "NULL"), out var timeRemain))
-                _prfLevels[_currentLevel].TimeRemain = timeRemain;
+                _objLevel.GetComponent<Level>().TimeRemain = timeRemain;
             if (long.TryParse(PlayerPrefs.GetString(LevelMgr.GetKeyTimeCount(_currentLevel), "NULL"), out var timeCount))
-                _prfLevels[_currentLevel].TimeCount = timeCount;
+                _objLevel.GetComponent<Level>().TimeCount = timeCount;
             _fixTimePlay = PlayerPrefs.GetInt(LevelMgr.GetKeyTimePlayer(_currentLevel));
             _countClick = PlayerPrefs.GetInt(LevelMgr.GetKeyCountClick(_currentLevel));
             
@@ -353,7 +356,7 @@ namespace PoseMaster
 
             if (_fixTimePlay > 0)
             {
-                _prfLevels[_currentLevel].TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
+                _objLevel.GetComponent<Level>().TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
             }
             
             if (_countPlay == 2)

@@ -113,7 +113,7 @@ namespace PoseMaster
             _audioBG.volume = 0.15f;
             if (!_musicOn)
             {
-                _audioBG.Stop();
+                _audioBG.mute = true;
             }
         }
 

@@ -141,6 +141,7 @@ namespace UnityHost
                     c.gameObject.components.Remove(c);
                     if (c is MonoBehaviour mb && mb.awoken) mb.Send("OnDestroy");
                 }
+                else o.destroyed = true;
             }
         }
 

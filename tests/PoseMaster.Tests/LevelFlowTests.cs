@@ -1,6 +1,7 @@
 using System.Linq;
 using Firebase.Analytics;
 using PoseMaster;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityHost;
@@ -70,7 +71,8 @@ namespace PoseMaster.Tests
             var pose = scene.Game.GetComponentInChildren<PoseCtrl>();
             Host.Click(scene.BtnHint.gameObject);
             Assert.Equal("Idle", pose.GetComponent<Animator>().Triggers.Last());
-            Assert.True(scene.PoseLevel._pnHint.gameObject.activeSelf);
+            Assert.True(scene.Game.GetComponentInChildren<Level>()._pnHint.gameObject.activeSelf);
+            Assert.False(scene.PoseLevel._pnHint.gameObject.activeSelf);
             Host.Click(scene.BtnHome.gameObject);
             var levelScene = FirebaseAnalytics.LoggedEvents.Last();
             Assert.Equal("level_scene", levelScene.Name);
@@ -96,7 +98,7 @@ namespace PoseMaster.Tests
             Host.Click(scene.BtnContinue.gameObject);
             Host.Run(5f);
             Assert.Equal(0, scene.Game.LevelCleared);
-            Assert.Equal(0, scene.LineLevel._countHint);
+            Assert.Equal(0, scene.Game.GetComponentInChildren<Level>()._countHint);
             Assert.False(HandTut(scene).activeSelf);
             Assert.False(Of<bool>(scene.Game, "_levelStart"));
             Host.Press(null, new Vector3(0, 4));
@@ -139,6 +141,8 @@ namespace PoseMaster.Tests
             var shot = (Texture2D)Of<RawImage>(scene.Game, "_rawScreenshot").texture;
             Assert.Equal((1440, 1440), (shot.width, shot.height));
             Assert.Equal(230, shot.GetPixels32()[720 * 1440 + 720].b);
+            Assert.Equal("hint-evil", scene.Game.GetComponentInChildren<SkeletonGraphic>().AnimationState.GetCurrent(0).Animation);
+            Assert.Null(scene.PoseLevel.SceneSpine.skeletonGraphic.AnimationState.GetCurrent(0));
             Assert.True(Of<Animator>(scene.Game, "_animEndGame").gameObject.activeSelf);
             Assert.True(scene.BtnNext.interactable);
 
@@ -149,6 +153,7 @@ namespace PoseMaster.Tests
             Assert.True(items[0].TickDone.activeSelf);
             Assert.Equal("current", items[1].ImgBG.sprite.name);
 
+            var first = shot;
             var log = Logged(() =>
             {
                 Host.Click(scene.BtnReplay.gameObject);
@@ -161,6 +166,7 @@ namespace PoseMaster.Tests
             shot = (Texture2D)Of<RawImage>(scene.Game, "_rawScreenshot").texture;
             Assert.All(new[] { 0, 720, 1439 }, row => Assert.Equal(230, shot.GetPixels32()[row * 1440 + 720].b));
             Assert.DoesNotContain("Error", log);
+            Assert.False(first);
         }
 
         [Fact]
@@ -172,6 +178,7 @@ namespace PoseMaster.Tests
             Host.Click(scene.BtnHome.gameObject);
             Assert.Equal(1, PlayerPrefs.GetInt(LevelMgr.GetKeyTimePlayer(0)));
             Assert.Equal(1, PlayerPrefs.GetInt(LevelMgr.GetKeyCountClick(0)));
+            Assert.Equal(0, scene.PoseLevel.TimeCount);
             Host.Run(1.5f);
             Assert.Equal("00:18", TimeText(scene));
 

@@ -114,8 +114,10 @@ namespace PoseMaster.Tests
         public void DragItemSnapsBackUntilTheLevelChecksComplete()
         {
             GameObject item = null;
-            Host.Load(() => { Camera(); Sound(); item = Piece("Item", new Vector3(1, 1)); Host.Add<DragItem>(item); });
+            DragItem gone = null;
+            Host.Load(() => { Camera(); Sound(); item = Piece("Item", new Vector3(1, 1)); Host.Add<DragItem>(item); gone = Host.Add<DragItem>(Piece("Gone", new Vector3(5, 5))); });
             Host.Frame();
+            Object.Destroy(gone.gameObject);
             Host.Press(item, new Vector3(1, 1));
             Host.Drag(item, new Vector3(3, 2));
             Assert.Equal("(3.00, 2.00)", At(item));
@@ -126,6 +128,7 @@ namespace PoseMaster.Tests
             Host.Drag(item, new Vector3(3, 2));
             Host.Release(item);
             Assert.Equal("(3.00, 2.00)", At(item));
+            Assert.False(Of<bool>(gone, "_hasComplete"));
         }
 
         [Fact]
@@ -216,6 +219,15 @@ namespace PoseMaster.Tests
             Host.Press(null, new Vector3(0.2f, 4));
             Host.Run(7f);
             Assert.Equal(2, scene.Game.LevelCleared);
+
+            Host.Click(scene.BtnReplay.gameObject);
+            Host.Run(1.5f);
+            Host.Press(null, new Vector3(3, 6));
+            line = scene.Game.GetComponentInChildren<LineRenderer>();
+            Assert.Equal(2, line.positionCount);
+            Host.Run(3.2f, true);
+            Assert.Equal("00:00", TimeText(scene));
+            Assert.Equal(0, line.positionCount);
         }
     }
 }
