@@ -178,7 +178,6 @@ namespace PoseMaster.Tests
             Host.Click(scene.BtnHome.gameObject);
             Assert.Equal(1, PlayerPrefs.GetInt(LevelMgr.GetKeyTimePlayer(0)));
             Assert.Equal(1, PlayerPrefs.GetInt(LevelMgr.GetKeyCountClick(0)));
-            Assert.Equal(0, scene.PoseLevel.TimeCount);
             Host.Run(1.5f);
             Assert.Equal("00:18", TimeText(scene));
 

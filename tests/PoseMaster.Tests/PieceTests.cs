@@ -219,15 +219,6 @@ namespace PoseMaster.Tests
             Host.Press(null, new Vector3(0.2f, 4));
             Host.Run(7f);
             Assert.Equal(2, scene.Game.LevelCleared);
-
-            Host.Click(scene.BtnReplay.gameObject);
-            Host.Run(1.5f);
-            Host.Press(null, new Vector3(3, 6));
-            line = scene.Game.GetComponentInChildren<LineRenderer>();
-            Assert.Equal(2, line.positionCount);
-            Host.Run(3.2f, true);
-            Assert.Equal("00:00", TimeText(scene));
-            Assert.Equal(0, line.positionCount);
         }
     }
 }

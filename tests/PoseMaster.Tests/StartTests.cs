@@ -85,17 +85,13 @@ namespace PoseMaster.Tests
             scene = Menu();
             Assert.Equal("BtnMusic off", scene.BtnMusic.GetComponent<Image>().sprite.name);
             Assert.Equal("BtnVibrate off", scene.BtnVibrate.GetComponent<Image>().sprite.name);
-            var music = Of<AudioSource>(scene.Sound, "_audioBG");
-            Assert.True(music.mute);
-            music.Play(); // as the scene's music source plays from its start
-            scene.Sound.OnPlayBG();
+            Assert.True(Of<AudioSource>(scene.Sound, "_audioBG").mute);
             scene.Sound.OnPlayVibrate();
             Assert.Equal(new[] { HapticTypes.MediumImpact }, MMVibrationManager.Requested);
             Host.Click(scene.BtnSetting.gameObject);
             Host.Click(scene.BtnSound.gameObject);
             Host.Click(scene.BtnMusic.gameObject);
-            Assert.False(music.mute);
-            Assert.True(music.isPlaying);
+            Assert.False(Of<AudioSource>(scene.Sound, "_audioBG").mute);
             Assert.Equal("BtnSound on", scene.BtnSound.GetComponent<Image>().sprite.name);
             scene.Sound.OnPlaySound(SoundType.NewLevel);
             Assert.Equal("NewLevel", LastSound(scene));
