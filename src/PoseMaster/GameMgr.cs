@@ -121,7 +121,8 @@ namespace PoseMaster
             if (_levelStart)
             {
                 _timePlay = _fixTimePlay + (float)(DateTime.Now - _timeBeginLevel).TotalSeconds;
-                int totalTime = (int)TimeSpan.FromTicks(_objLevel.GetComponent<Level>().TimeRemain).TotalSeconds;
+                var level = _objLevel.GetComponent<Level>();
+                int totalTime = (int)TimeSpan.FromTicks(level.TimeRemain).TotalSeconds;
     
                 _imgSliceTimeRemain.fillAmount = 1 - _timePlay / totalTime;
                 
@@ -131,15 +132,15 @@ namespace PoseMaster
                     _levelStart = false;
                     SoundManager.Instance.OnPlaySound(SoundType.LevelFail);
                     _prfLevels[_currentLevel].ShowTimeOut();
-                    _objLevel.GetComponent<Level>()._timeRemain = -1;
+                    level._timeRemain = -1;
                     _txtTimeRemain.text = "00:00";
-                    _objLevel.GetComponent<Level>().TimeRemain = -1;
-                    _objLevel.GetComponent<Level>().TimeCount = -1;
+                    level.TimeRemain = -1;
+                    level.TimeCount = -1;
                     return;
                 }
                 
-                _objLevel.GetComponent<Level>().TimeRemain = TimeSpan.FromSeconds(totalTime - _timePlay).Ticks;
-                _objLevel.GetComponent<Level>().TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
+                level.TimeRemain = TimeSpan.FromSeconds(totalTime - _timePlay).Ticks;
+                level.TimeCount = TimeSpan.FromSeconds(_timePlay).Ticks;
                 _txtTimeRemain.text = TimeSpan.FromSeconds(totalTime - _timePlay).ToString(@"mm\:ss");
                 if (totalTime - _timePlay <= 10)
                 {
@@ -205,24 +206,25 @@ namespace PoseMaster
             yield return new WaitForEndOfFrame();
             GameObject objPlayer;
             Vector3 _posPlayer;
+            var level = _objLevel.GetComponent<Level>();
             
-            if(_objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic != null)
+            if(level.SceneSpine.skeletonGraphic != null)
             {
-                objPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.parent.gameObject;
-                _posPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.position;
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.parent.SetParent(_txtLevelStart.transform.parent);
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.transform.parent.position = _btnNext.transform.position;
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.startingAnimation = "hint-evil";
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.AnimationState.SetAnimation(0, "hint-evil", true);
+                objPlayer = level.SceneSpine.skeletonGraphic.transform.parent.gameObject;
+                _posPlayer = level.SceneSpine.skeletonGraphic.transform.position;
+                level.SceneSpine.skeletonGraphic.transform.parent.SetParent(_txtLevelStart.transform.parent);
+                level.SceneSpine.skeletonGraphic.transform.parent.position = _btnNext.transform.position;
+                level.SceneSpine.skeletonGraphic.startingAnimation = "hint-evil";
+                level.SceneSpine.skeletonGraphic.AnimationState.SetAnimation(0, "hint-evil", true);
             }
             else
             {
-                objPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.parent.gameObject;
-                _posPlayer = _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.position;
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.parent.SetParent(_txtLevelStart.transform.parent);
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.transform.parent.position = _btnNext.transform.position;
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.startingAnimation = "hint-evil";
-                _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.AnimationState.SetAnimation(0, "hint-evil", true);
+                objPlayer = level.SceneSpine.skeletonAnimation.transform.parent.gameObject;
+                _posPlayer = level.SceneSpine.skeletonAnimation.transform.position;
+                level.SceneSpine.skeletonAnimation.transform.parent.SetParent(_txtLevelStart.transform.parent);
+                level.SceneSpine.skeletonAnimation.transform.parent.position = _btnNext.transform.position;
+                level.SceneSpine.skeletonAnimation.startingAnimation = "hint-evil";
+                level.SceneSpine.skeletonAnimation.AnimationState.SetAnimation(0, "hint-evil", true);
             }
 
             var upRect = _rawScreenshot.gameObject.transform.parent.parent.GetComponent<RectTransform>();
@@ -255,9 +257,9 @@ namespace PoseMaster
             Destroy(tmpTexture);
             Destroy(tmpCapture);
 
-            if(_objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic != null) _objLevel.GetComponent<Level>().SceneSpine.skeletonGraphic.startingAnimation ="idle";
-            else _objLevel.GetComponent<Level>().SceneSpine.skeletonAnimation.startingAnimation ="idle";
-            objPlayer.transform.SetParent(_objLevel.GetComponent<Level>().parentSpineTransform);
+            if(level.SceneSpine.skeletonGraphic != null) level.SceneSpine.skeletonGraphic.startingAnimation ="idle";
+            else level.SceneSpine.skeletonAnimation.startingAnimation ="idle";
+            objPlayer.transform.SetParent(level.parentSpineTransform);
             objPlayer.transform.position = _posPlayer;
             _rawScreenshot.gameObject.SetActive(true);
             _rawScreenshot.rectTransform.anchorMin =_rawScreenshot.rectTransform.anchorMax = _rawScreenshot.rectTransform.pivot =  Vector2.up;
