@@ -36,5 +36,5 @@ Host.Click(scene.BtnContinue.gameObject);
 Host.Click(scene.BtnReplay.gameObject);
 Host.Run(2f, true);
 Console.WriteLine($"Continue: level {scene.Game.CurrentLevel + 1} started, {timeRemain.text} left; the player leaves it");
-Host.Run(3f, true);
+Host.Run(4f, true);
 Console.WriteLine($"Loss: {timeRemain.text} left, time-out sound {Host.Get<AudioSource>(scene.Sound, "_audioCommon").clip.name}, level text {Host.Get<Text>(scene.Game, "_txtLevel").text}");
