@@ -1,5 +1,5 @@
 /*
- * The rest of GameMgr: the level being played and the saved progress, and the wiring that starts
+ * GameMgr's progress: the level being played and the saved progress, and the wiring that starts
  * a level from the home menu, loses it at its time-out and wins it once it is solved.
  */
 using Observer;
