@@ -52,8 +52,8 @@ public class Level : MonoBehaviour
     // The end of the level, won or timed out, reaches the pieces that listen for it.
     private void EndGame()
     {
-        SignalManager.Dispatch(Const.NAME_IT, this, null);
-        SignalManager.Dispatch(Const.NAME_IX, this, null);
+        SignalManager.Dispatch(Const.POSE_CTRL_END_GAME, this, null);
+        SignalManager.Dispatch(Const.POSE_DRAG_END_GAME, this, null);
         SolitaireCore.EventDispatcher.post(this, GameEvent.END_GAME, null);
     }
 }
@@ -76,9 +76,9 @@ public class PanelHint : MonoBehaviour
         _level._countHint++;
         this.PostEvent(EventID.Suggest);
         SolitaireCore.EventDispatcher.post(this, GameEvent.HINT, null);
-        SignalManager.Dispatch(Const.NAME_IQ, this, null);
-        SignalManager.Dispatch(Const.NAME_IV, this, null);
-        SignalManager.Dispatch(Const.NAME_IO, this, null);
+        SignalManager.Dispatch(Const.POSE_CTRL_SHOW_SUGGEST, this, null);
+        SignalManager.Dispatch(Const.POSE_DRAG_SHOW_SUGGEST, this, null);
+        SignalManager.Dispatch(Const.OT_OBJECT_HINT, this, null);
     }
 }
 

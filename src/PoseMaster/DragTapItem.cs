@@ -21,20 +21,20 @@ namespace PoseMaster
 
 		private void OnEnable()
 		{
-			EventDispatcher.di(GameEvent.HINT, new EventDispatcher.Callback(this.OnHint));
-			EventDispatcher.di(GameEvent.SHORT_TIME_GAME, new EventDispatcher.Callback(this.OnShortTimeGame));
-			EventDispatcher.di(GameEvent.BOOM_EFFECT, new EventDispatcher.Callback(this.OnBoomEffect));
-			EventDispatcher.di(GameEvent.COMPLETE, new EventDispatcher.Callback(this.OnComplete));
-			EventDispatcher.di(GameEvent.END_GAME, new EventDispatcher.Callback(this.OnEndGame));
+			EventDispatcher.AddListener(GameEvent.HINT, this.OnHint);
+			EventDispatcher.AddListener(GameEvent.SHORT_TIME_GAME, this.OnShortTimeGame);
+			EventDispatcher.AddListener(GameEvent.BOOM_EFFECT, this.OnBoomEffect);
+			EventDispatcher.AddListener(GameEvent.COMPLETE, this.OnComplete);
+			EventDispatcher.AddListener(GameEvent.END_GAME, this.OnEndGame);
 		}
 
 		private void OnDestroy()
 		{
-			EventDispatcher.df(GameEvent.HINT, new EventDispatcher.Callback(this.OnHint));
-			EventDispatcher.df(GameEvent.SHORT_TIME_GAME, new EventDispatcher.Callback(this.OnShortTimeGame));
-			EventDispatcher.df(GameEvent.BOOM_EFFECT, new EventDispatcher.Callback(this.OnBoomEffect));
-			EventDispatcher.df(GameEvent.COMPLETE, new EventDispatcher.Callback(this.OnComplete));
-			EventDispatcher.df(GameEvent.END_GAME, new EventDispatcher.Callback(this.OnEndGame));
+			EventDispatcher.RemoveListener(GameEvent.HINT, this.OnHint);
+			EventDispatcher.RemoveListener(GameEvent.SHORT_TIME_GAME, this.OnShortTimeGame);
+			EventDispatcher.RemoveListener(GameEvent.BOOM_EFFECT, this.OnBoomEffect);
+			EventDispatcher.RemoveListener(GameEvent.COMPLETE, this.OnComplete);
+			EventDispatcher.RemoveListener(GameEvent.END_GAME, this.OnEndGame);
 		}
 
 		private void EndGame()

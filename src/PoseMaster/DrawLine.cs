@@ -49,14 +49,14 @@ namespace PoseMaster
 
 		private void OnEnable()
 		{
-			EventDispatcher.di(GameEvent.COMPLETE, new EventDispatcher.Callback(this.OnComplete));
-			EventDispatcher.di(GameEvent.END_GAME, new EventDispatcher.Callback(this.OnEndGame));
+			EventDispatcher.AddListener(GameEvent.COMPLETE, this.OnComplete);
+			EventDispatcher.AddListener(GameEvent.END_GAME, this.OnEndGame);
 		}
 
 		private void OnDestroy()
 		{
-			EventDispatcher.df(GameEvent.COMPLETE, new EventDispatcher.Callback(this.OnComplete));
-			EventDispatcher.df(GameEvent.END_GAME, new EventDispatcher.Callback(this.OnEndGame));
+			EventDispatcher.RemoveListener(GameEvent.COMPLETE, this.OnComplete);
+			EventDispatcher.RemoveListener(GameEvent.END_GAME, this.OnEndGame);
 		}
 
 		private void EndGame()

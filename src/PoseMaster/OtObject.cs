@@ -22,18 +22,18 @@ public class OtObject : MonoBehaviour
 
 	private void OnEnable()
 	{
-		SignalManager.AddListener(Const.NAME_IK, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.AddListener(Const.NAME_IL, new SignalManager.SignalHandler(this.HandleHandTut));
-		SignalManager.AddListener(Const.NAME_IM, new SignalManager.SignalHandler(this.HandleUnusedSignal));
-		SignalManager.AddListener(Const.NAME_IO, new SignalManager.SignalHandler(this.HandleHint));
+		SignalManager.AddListener(Const.OT_OBJECT_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.AddListener(Const.OT_OBJECT_HAND_TUT, this.HandleHandTut);
+		SignalManager.AddListener(Const.OT_OBJECT_UNUSED, this.HandleUnusedSignal);
+		SignalManager.AddListener(Const.OT_OBJECT_HINT, this.HandleHint);
 	}
 
 	private void OnDestroy()
 	{
-		SignalManager.RemoveListener(Const.NAME_IK, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.RemoveListener(Const.NAME_IL, new SignalManager.SignalHandler(this.HandleHandTut));
-		SignalManager.RemoveListener(Const.NAME_IM, new SignalManager.SignalHandler(this.HandleUnusedSignal));
-		SignalManager.RemoveListener(Const.NAME_IO, new SignalManager.SignalHandler(this.HandleHint));
+		SignalManager.RemoveListener(Const.OT_OBJECT_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.RemoveListener(Const.OT_OBJECT_HAND_TUT, this.HandleHandTut);
+		SignalManager.RemoveListener(Const.OT_OBJECT_UNUSED, this.HandleUnusedSignal);
+		SignalManager.RemoveListener(Const.OT_OBJECT_HINT, this.HandleHint);
 	}
 
 	private void EndGame()

@@ -47,18 +47,18 @@ public class PoseCtrl : MonoBehaviour
 
 	private void OnEnable()
 	{
-		SignalManager.AddListener(Const.NAME_IP, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.AddListener(Const.NAME_IQ, new SignalManager.SignalHandler(this.HandleShowSuggest));
-		SignalManager.AddListener(Const.NAME_IR, new SignalManager.SignalHandler(this.HandleUnusedSignal));
-		SignalManager.AddListener(Const.NAME_IT, new SignalManager.SignalHandler(this.HandleEndGame));
+		SignalManager.AddListener(Const.POSE_CTRL_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.AddListener(Const.POSE_CTRL_SHOW_SUGGEST, this.HandleShowSuggest);
+		SignalManager.AddListener(Const.POSE_CTRL_UNUSED, this.HandleUnusedSignal);
+		SignalManager.AddListener(Const.POSE_CTRL_END_GAME, this.HandleEndGame);
 	}
 
 	private void OnDestroy()
 	{
-		SignalManager.RemoveListener(Const.NAME_IP, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.RemoveListener(Const.NAME_IQ, new SignalManager.SignalHandler(this.HandleShowSuggest));
-		SignalManager.RemoveListener(Const.NAME_IR, new SignalManager.SignalHandler(this.HandleUnusedSignal));
-		SignalManager.RemoveListener(Const.NAME_IT, new SignalManager.SignalHandler(this.HandleEndGame));
+		SignalManager.RemoveListener(Const.POSE_CTRL_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.RemoveListener(Const.POSE_CTRL_SHOW_SUGGEST, this.HandleShowSuggest);
+		SignalManager.RemoveListener(Const.POSE_CTRL_UNUSED, this.HandleUnusedSignal);
+		SignalManager.RemoveListener(Const.POSE_CTRL_END_GAME, this.HandleEndGame);
 	}
 
 	private void EndGame()

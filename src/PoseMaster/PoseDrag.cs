@@ -23,18 +23,18 @@ public class PoseDrag : MonoBehaviour
 
 	private void OnEnable()
 	{
-		SignalManager.AddListener(Const.NAME_IU, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.AddListener(Const.NAME_IV, new SignalManager.SignalHandler(this.HandleShowSuggest));
-		SignalManager.AddListener(Const.NAME_IW, new SignalManager.SignalHandler(this.HandleUnusedSignal));
-		SignalManager.AddListener(Const.NAME_IX, new SignalManager.SignalHandler(this.HandleEndGame));
+		SignalManager.AddListener(Const.POSE_DRAG_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.AddListener(Const.POSE_DRAG_SHOW_SUGGEST, this.HandleShowSuggest);
+		SignalManager.AddListener(Const.POSE_DRAG_UNUSED, this.HandleUnusedSignal);
+		SignalManager.AddListener(Const.POSE_DRAG_END_GAME, this.HandleEndGame);
 	}
 
 	private void OnDestroy()
 	{
-		SignalManager.RemoveListener(Const.NAME_IU, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.RemoveListener(Const.NAME_IV, new SignalManager.SignalHandler(this.HandleShowSuggest));
-		SignalManager.RemoveListener(Const.NAME_IW, new SignalManager.SignalHandler(this.HandleUnusedSignal));
-		SignalManager.RemoveListener(Const.NAME_IX, new SignalManager.SignalHandler(this.HandleEndGame));
+		SignalManager.RemoveListener(Const.POSE_DRAG_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.RemoveListener(Const.POSE_DRAG_SHOW_SUGGEST, this.HandleShowSuggest);
+		SignalManager.RemoveListener(Const.POSE_DRAG_UNUSED, this.HandleUnusedSignal);
+		SignalManager.RemoveListener(Const.POSE_DRAG_END_GAME, this.HandleEndGame);
 	}
 
 	private void EndGame()

@@ -46,14 +46,14 @@ public class PoseTutorial : MonoBehaviour
 
 	private void OnEnable()
     {
-		SignalManager.AddListener(Const.NAME_IY, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.AddListener(Const.NAME_IZ, new SignalManager.SignalHandler(this.HandleMoveTutorialDone));
+		SignalManager.AddListener(Const.POSE_TUTORIAL_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.AddListener(Const.POSE_TUTORIAL_MOVE_TUTORIAL_DONE, this.HandleMoveTutorialDone);
 	}
 
 	private void OnDestroy()
     {
-		SignalManager.RemoveListener(Const.NAME_IY, new SignalManager.SignalHandler(this.HandleChangePose));
-		SignalManager.RemoveListener(Const.NAME_IZ, new SignalManager.SignalHandler(this.HandleMoveTutorialDone));
+		SignalManager.RemoveListener(Const.POSE_TUTORIAL_CHANGE_POSE, this.HandleChangePose);
+		SignalManager.RemoveListener(Const.POSE_TUTORIAL_MOVE_TUTORIAL_DONE, this.HandleMoveTutorialDone);
 	}
 
 	private void EndGame()

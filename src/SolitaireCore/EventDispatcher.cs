@@ -1,6 +1,6 @@
 /*
- * Game events of the drag-and-tap and draw-line levels: di adds a callback, df removes it, and
- * post calls every callback of the event with its sender and payload.
+ * Game events of the drag-and-tap and draw-line levels: callbacks are added and removed per event,
+ * and post calls every callback of the event with its sender and payload.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,12 +18,12 @@ namespace SolitaireCore
 
         private static readonly Dictionary<GameEvent, Callback> _callbacks = new Dictionary<GameEvent, Callback>();
 
-        public static void di(GameEvent gameEvent, Callback callback)
+        public static void AddListener(GameEvent gameEvent, Callback callback)
         {
             _callbacks[gameEvent] = _callbacks.GetValueOrDefault(gameEvent) + callback;
         }
 
-        public static void df(GameEvent gameEvent, Callback callback)
+        public static void RemoveListener(GameEvent gameEvent, Callback callback)
         {
             _callbacks[gameEvent] = _callbacks.GetValueOrDefault(gameEvent) - callback;
         }

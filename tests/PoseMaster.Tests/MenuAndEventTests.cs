@@ -76,17 +76,17 @@ namespace PoseMaster.Tests
             Assert.Equal(7, got);
 
             SolitaireCore.EventDispatcher.Callback callback = (s, param) => got = (s, param);
-            SolitaireCore.EventDispatcher.di(GameEvent.BOOM_EFFECT, callback);
+            SolitaireCore.EventDispatcher.AddListener(GameEvent.BOOM_EFFECT, callback);
             SolitaireCore.EventDispatcher.post(sender, GameEvent.BOOM_EFFECT, 9);
-            SolitaireCore.EventDispatcher.df(GameEvent.BOOM_EFFECT, callback);
+            SolitaireCore.EventDispatcher.RemoveListener(GameEvent.BOOM_EFFECT, callback);
             SolitaireCore.EventDispatcher.post(sender, GameEvent.BOOM_EFFECT, 10);
             Assert.Equal(((Component)sender, (object)9), got);
 
             SignalManager.SignalHandler handler = (s, param) => got = param;
-            SignalManager.AddListener(Const.NAME_IR, handler);
-            SignalManager.Dispatch(Const.NAME_IR, sender, 11);
-            SignalManager.RemoveListener(Const.NAME_IR, handler);
-            SignalManager.Dispatch(Const.NAME_IR, sender, 12);
+            SignalManager.AddListener(Const.POSE_CTRL_UNUSED, handler);
+            SignalManager.Dispatch(Const.POSE_CTRL_UNUSED, sender, 11);
+            SignalManager.RemoveListener(Const.POSE_CTRL_UNUSED, handler);
+            SignalManager.Dispatch(Const.POSE_CTRL_UNUSED, sender, 12);
             Assert.Equal(11, got);
         }
 

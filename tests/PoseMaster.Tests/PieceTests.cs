@@ -102,9 +102,9 @@ namespace PoseMaster.Tests
             Host.Press(ot.gameObject, Vector3.zero);
             Assert.Single(Triggers(ot));
             Host.Run(0.25f);
-            SignalManager.Dispatch(Const.NAME_IO, null, null);
+            SignalManager.Dispatch(Const.OT_OBJECT_HINT, null, null);
             Assert.Equal(new[] { "Anim1", "Anim1" }, Triggers(ot));
-            SignalManager.Dispatch(Const.NAME_IL, null, null);
+            SignalManager.Dispatch(Const.OT_OBJECT_HAND_TUT, null, null);
             var hand = Of<Transform>(ot, "_handTut");
             Assert.True(hand.gameObject.activeSelf);
             Assert.Equal(new Vector3(-29.4f, -203.9f, -63f).ToString(), hand.localPosition.ToString());
@@ -199,7 +199,7 @@ namespace PoseMaster.Tests
             var line = scene.Game.GetComponentInChildren<LineRenderer>();
             var detector = scene.Game.GetComponentInChildren<LineDetector>();
             int timeUps = 0;
-            SolitaireCore.EventDispatcher.di(GameEvent.TIMEUP_SHIP, (sender, param) => timeUps++);
+            SolitaireCore.EventDispatcher.AddListener(GameEvent.TIMEUP_SHIP, (sender, param) => timeUps++);
             Host.Press(null, Vector3.zero);
             Assert.Equal(0, line.positionCount);
             Host.Release(null);

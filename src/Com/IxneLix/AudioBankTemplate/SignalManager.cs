@@ -1,6 +1,7 @@
 /*
  * Named signals between the pieces of a level: handlers are added and removed by name, and a
- * dispatch calls each handler of that name with its sender and payload. Const holds the names.
+ * dispatch calls each handler of that name with its sender and payload. Const holds the names:
+ * each kind of piece listens for a set of its own.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,9 +33,13 @@ namespace Com.IxneLix.AudioBankTemplate
 
     public static class Const
     {
-        public const string NAME_IK = "NAME_IK", NAME_IL = "NAME_IL", NAME_IM = "NAME_IM", NAME_IO = "NAME_IO";
-        public const string NAME_IP = "NAME_IP", NAME_IQ = "NAME_IQ", NAME_IR = "NAME_IR", NAME_IT = "NAME_IT";
-        public const string NAME_IU = "NAME_IU", NAME_IV = "NAME_IV", NAME_IW = "NAME_IW", NAME_IX = "NAME_IX";
-        public const string NAME_IY = "NAME_IY", NAME_IZ = "NAME_IZ";
+        public const string OT_OBJECT_CHANGE_POSE = "OT_OBJECT_CHANGE_POSE", OT_OBJECT_HAND_TUT = "OT_OBJECT_HAND_TUT";
+        public const string OT_OBJECT_UNUSED = "OT_OBJECT_UNUSED", OT_OBJECT_HINT = "OT_OBJECT_HINT";
+        public const string POSE_CTRL_CHANGE_POSE = "POSE_CTRL_CHANGE_POSE", POSE_CTRL_SHOW_SUGGEST = "POSE_CTRL_SHOW_SUGGEST";
+        public const string POSE_CTRL_UNUSED = "POSE_CTRL_UNUSED", POSE_CTRL_END_GAME = "POSE_CTRL_END_GAME";
+        public const string POSE_DRAG_CHANGE_POSE = "POSE_DRAG_CHANGE_POSE", POSE_DRAG_SHOW_SUGGEST = "POSE_DRAG_SHOW_SUGGEST";
+        public const string POSE_DRAG_UNUSED = "POSE_DRAG_UNUSED", POSE_DRAG_END_GAME = "POSE_DRAG_END_GAME";
+        public const string POSE_TUTORIAL_CHANGE_POSE = "POSE_TUTORIAL_CHANGE_POSE";
+        public const string POSE_TUTORIAL_MOVE_TUTORIAL_DONE = "POSE_TUTORIAL_MOVE_TUTORIAL_DONE";
     }
 }
