@@ -48,8 +48,7 @@ namespace PoseMaster
 			{
 				return;
 			}
-			bool flag = this._hasTruePose && this._truePose != null;
-			if (flag)
+			if (this._hasTruePose && this._truePose != null)
 			{
 				SoundManager.Instance.OnPlaySound(SoundType.PoseTouch);
 			}
@@ -74,12 +73,10 @@ namespace PoseMaster
 			{
 				return;
 			}
-			bool flag = !this._hasDrag;
-			if (!flag)
+			if (this._hasDrag)
 			{
 				base.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition) + this._offset;
-				bool flag2 = base.transform.position.y <= this._minY;
-				if (flag2)
+				if (base.transform.position.y <= this._minY)
 				{
 					this._hasDrag = false;
 					this.OnMouseUp();
@@ -105,11 +102,9 @@ namespace PoseMaster
 			{
 				return;
 			}
-			bool flag = !this._hasTruePose || this._truePose == null;
-			if (!flag)
+			if (this._hasTruePose && this._truePose != null)
 			{
-				bool flag2 = Time.time - this._timeClick > 10f;
-				if (flag2)
+				if (Time.time - this._timeClick > 10f)
 				{
 					this._timeClick = Time.time;
 					EventDispatcher.post(this, GameEvent.SHORT_TIME_GAME, 0f);
@@ -119,8 +114,7 @@ namespace PoseMaster
 
 		private void OnHint(Component sender, object param)
 		{
-			bool flag = this._hasTruePose && this._truePose != null && !this._hasComplete;
-			if (flag)
+			if (this._hasTruePose && this._truePose != null && !this._hasComplete)
 			{
 				base.transform.DOMove(new Vector3(0f, 1.55f, 0f), 0.5f, false);
 			}

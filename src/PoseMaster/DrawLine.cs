@@ -13,28 +13,26 @@ namespace PoseMaster
 		{
 			get
 			{
-				return DrawLine._instace;
+				return DrawLine._instance;
 			}
 		}
 
 		private void Awake()
 		{
-			DrawLine._instace = this;
+			DrawLine._instance = this;
 			this._isDraw = false;
 		}
 
 		private void Start()
 		{
 			this.lineRenderer = base.GetComponent<LineRenderer>();
-			bool flag = this.lineRenderer == null;
-			if (flag)
+			if (this.lineRenderer == null)
 			{
-				GameObject gameObject = new GameObject("Line");
-				gameObject.transform.SetParent(base.transform);
-				gameObject.transform.localPosition = Vector3.zero;
-				this.lineRenderer = gameObject.AddComponent<LineRenderer>();
-				int num = SortingLayer.NameToID("FadeLayer");
-				this.lineRenderer.sortingLayerID = num;
+				GameObject lineObject = new GameObject("Line");
+				lineObject.transform.SetParent(base.transform);
+				lineObject.transform.localPosition = Vector3.zero;
+				this.lineRenderer = lineObject.AddComponent<LineRenderer>();
+				this.lineRenderer.sortingLayerID = SortingLayer.NameToID("FadeLayer");
 				this.lineRenderer.sortingOrder = 10;
 				this.lineRenderer.material = new Material(Shader.Find("Sprites/Default"));
 				this.lineRenderer.startWidth = 0.5f;
@@ -66,22 +64,18 @@ namespace PoseMaster
 
 		private void Update()
 		{
-			bool flag = Camera.main == null;
-			if (!flag)
+			if (Camera.main != null)
 			{
 				Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				vector.z = 1f;
 				vector.y = Mathf.Clamp(vector.y, -4f, float.MaxValue);
 				vector.x = Mathf.Clamp(vector.x, -GameConfigs.HALF_SCREEN_WIDTH + 0.5f, GameConfigs.HALF_SCREEN_WIDTH - 0.5f);
 				this._lineDetector.transform.position = vector;
-				bool levelComplete = this._levelComplete;
-				if (!levelComplete)
+				if (!this._levelComplete)
 				{
-					bool flag2 = (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0)) && !this._isDraw;
-					if (flag2)
+					if ((Input.GetMouseButtonDown(0) || Input.GetMouseButton(0)) && !this._isDraw)
 					{
-						bool flag3 = vector.y <= 1.5f && vector.y > -2.4f;
-						if (flag3)
+						if (vector.y <= 1.5f && vector.y > -2.4f)
 						{
 							return;
 						}
@@ -91,8 +85,7 @@ namespace PoseMaster
 					}
 					else
 					{
-						bool flag4 = Input.GetMouseButtonUp(0) && this._isDraw;
-						if (flag4)
+						if (Input.GetMouseButtonUp(0) && this._isDraw)
 						{
 							this._isDraw = false;
 							this.ClearLine();
@@ -100,16 +93,14 @@ namespace PoseMaster
 							this._lineDetector.gameObject.SetActive(false);
 						}
 					}
-					bool isDraw = this._isDraw;
-					if (isDraw)
+					if (this._isDraw)
 					{
 						this.UpdateLine(vector);
 					}
 				}
 				else
 				{
-					bool isDraw2 = this._isDraw;
-					if (isDraw2)
+					if (this._isDraw)
 					{
 						this.ClearLine();
 						this._isDraw = false;
@@ -140,8 +131,7 @@ namespace PoseMaster
 			this.fingerPosition[1] = new Vector2(fingerPos.x + 0.15f, fingerPos.y);
 			this.lineRenderer.SetPosition(0, this.fingerPosition[0]);
 			this.lineRenderer.SetPosition(1, this.fingerPosition[1]);
-			bool flag = this.edgeCollider.points.Length <= 0;
-			if (!flag)
+			if (this.edgeCollider.points.Length > 0)
 			{
 				this.edgeCollider.points = null;
 			}
@@ -151,8 +141,7 @@ namespace PoseMaster
 
 		public void ClearLine()
 		{
-			bool flag = this.fingerPosition == null || this.fingerPosition.Count == 0;
-			if (!flag)
+			if (this.fingerPosition != null && this.fingerPosition.Count > 0)
 			{
 				this.fingerPosition.Clear();
 				this.lineRenderer.positionCount = 0;
@@ -162,8 +151,7 @@ namespace PoseMaster
 
 		public void SetComplete(bool complete)
 		{
-			bool flag = !complete;
-			if (!flag)
+			if (complete)
 			{
 				this.ClearLine();
 				this._isDraw = false;
@@ -182,7 +170,7 @@ namespace PoseMaster
 			this._levelComplete = true;
 		}
 
-		private static DrawLine _instace;
+		private static DrawLine _instance;
 
 		public LineDetector _lineDetector;
 
