@@ -151,7 +151,7 @@ namespace PoseMaster
                 {
                     if(_txtTimeRemain.GetComponent<Animation>().isPlaying)
                         _txtTimeRemain.GetComponent<Animation>().Stop();
-                    _txtTimeRemain.transform.localScale = new Vector3(1f, 1f, 1f);
+                    _txtTimeRemain.transform.localScale = Vector3.one;
                 }
             }
         }
@@ -205,13 +205,13 @@ namespace PoseMaster
         {
             yield return new WaitForEndOfFrame();
             GameObject objPlayer;
-            Vector3 _posPlayer;
+            Vector3 posPlayer;
             var level = _objLevel.GetComponent<Level>();
             
             if(level.SceneSpine.skeletonGraphic != null)
             {
                 objPlayer = level.SceneSpine.skeletonGraphic.transform.parent.gameObject;
-                _posPlayer = level.SceneSpine.skeletonGraphic.transform.position;
+                posPlayer = level.SceneSpine.skeletonGraphic.transform.position;
                 level.SceneSpine.skeletonGraphic.transform.parent.SetParent(_txtLevelStart.transform.parent);
                 level.SceneSpine.skeletonGraphic.transform.parent.position = _btnNext.transform.position;
                 level.SceneSpine.skeletonGraphic.startingAnimation = "hint-evil";
@@ -220,7 +220,7 @@ namespace PoseMaster
             else
             {
                 objPlayer = level.SceneSpine.skeletonAnimation.transform.parent.gameObject;
-                _posPlayer = level.SceneSpine.skeletonAnimation.transform.position;
+                posPlayer = level.SceneSpine.skeletonAnimation.transform.position;
                 level.SceneSpine.skeletonAnimation.transform.parent.SetParent(_txtLevelStart.transform.parent);
                 level.SceneSpine.skeletonAnimation.transform.parent.position = _btnNext.transform.position;
                 level.SceneSpine.skeletonAnimation.startingAnimation = "hint-evil";
@@ -247,9 +247,9 @@ namespace PoseMaster
             
             var tmpCapture = new Texture2D(tmpTexture.width, tmpTexture.height, TextureFormat.RGBA32, false);
             tmpCapture.ReadPixels(new Rect(0, 0, tmpTexture.width, tmpTexture.height), 0, 0);
-            var pixels = new List<Color32>(ResizeCanvas(tmpCapture.GetPixels32(), tmpCapture.width, tmpCapture.height, 1440, 1440));
+            var pixels = ResizeCanvas(tmpCapture.GetPixels32(), tmpCapture.width, tmpCapture.height, 1440, 1440);
             var tmpResult = new Texture2D(1440, 1440, TextureFormat.RGBA32, false);
-            tmpResult.SetPixels32(pixels.ToArray());
+            tmpResult.SetPixels32(pixels);
             tmpResult.Apply();
 
             RenderTexture.active = tmpTextureBackup;
@@ -260,7 +260,7 @@ namespace PoseMaster
             if(level.SceneSpine.skeletonGraphic != null) level.SceneSpine.skeletonGraphic.startingAnimation ="idle";
             else level.SceneSpine.skeletonAnimation.startingAnimation ="idle";
             objPlayer.transform.SetParent(level.parentSpineTransform);
-            objPlayer.transform.position = _posPlayer;
+            objPlayer.transform.position = posPlayer;
             _rawScreenshot.gameObject.SetActive(true);
             _rawScreenshot.rectTransform.anchorMin =_rawScreenshot.rectTransform.anchorMax = _rawScreenshot.rectTransform.pivot =  Vector2.up;
             _rawScreenshot.rectTransform.localPosition = Vector2.zero;
@@ -271,19 +271,16 @@ namespace PoseMaster
         private static Color32[] ResizeCanvas(IList<Color32> pixels, int oldWidth, int oldHeight, int width, int height)
         {
             var tmpResult = new Color32[width * height];
-            var tmpLength = width;
-            var tmpOldLength = oldWidth;
-            var tmpOldHeight = oldHeight;
-            var tmpOffsetX = (width - oldWidth) / 2;
-            var affsetY = (height - oldHeight);
-            for (var i = 0; i < tmpOldHeight; i++)
+            var offsetX = (width - oldWidth) / 2;
+            var offsetY = height - oldHeight;
+            for (var i = 0; i < oldHeight; i++)
             {
-                for(var j = 0; j < tmpOldLength; j++)
+                for(var j = 0; j < oldWidth; j++)
                 {
-                    var x = j + tmpOffsetX;
-                    var y = i + affsetY;
+                    var x = j + offsetX;
+                    var y = i + offsetY;
                     if (x < 0 || x >= width || y < 0 || y >= height) continue;
-                    tmpResult[y * tmpLength + x] = pixels[i * tmpOldLength + j];
+                    tmpResult[y * width + x] = pixels[i * oldWidth + j];
                 }
             }
             return tmpResult;
@@ -323,7 +320,7 @@ namespace PoseMaster
             PlayerPrefs.SetString(LevelMgr.GetKeyTimeRemain(_currentLevel), _objLevel.GetComponent<Level>().TimeRemain.ToString());
             PlayerPrefs.SetString(LevelMgr.GetKeyTimeCount(_currentLevel), _objLevel.GetComponent<Level>().TimeCount.ToString());
             PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(_currentLevel), (int)_timePlay);
-            PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(_currentLevel), (int)_countClick);
+            PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(_currentLevel), _countClick);
 
             AnalyticsMgr.LogLevelScene("level_scene", LevelMgr.GetKeyLevelByLevelCurrent(_currentLevel), _levelRate, _countClick, (int)_timePlay, _objLevel.GetComponent<Level>()._countHint);
             
@@ -389,7 +386,7 @@ namespace PoseMaster
             _txtTimeRemain.text = TimeSpan.FromTicks(_prfLevels[p].TimeRemain).ToString(@"mm\:ss");
             
             PlayerPrefs.SetInt(LevelMgr.GetKeyTimePlayer(p), (int)_timePlay);
-            PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(p), (int)_countClick);
+            PlayerPrefs.SetInt(LevelMgr.GetKeyCountClick(p), _countClick);
             PlayerPrefs.DeleteKey(LevelMgr.GetKeyTimeCount(p));
             PlayerPrefs.DeleteKey(LevelMgr.GetKeyTimeRemain(p));
             PlayerPrefs.Save();

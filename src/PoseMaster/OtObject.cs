@@ -17,7 +17,7 @@ public class OtObject : MonoBehaviour
         if (!this._myAnim) return;
         if (!this._myCollider) return;
         this._beginPos = base.transform.localPosition;
-        this._minY = this._beginPos.y - 0.157f * Config.hightScreenRatio;
+        this._minY = this._beginPos.y - 0.157f * Config.heightScreenRatio;
     }
 
 	private void OnEnable()

@@ -10,7 +10,7 @@ namespace Com.IxneLix.AudioBankTemplate
     {
         private const float StandardRatio = 16f / 9f, TallRatio = 19.5f / 9f;
 
-        public static float hightScreenRatio => (float)Screen.height / Screen.width / StandardRatio;
+        public static float heightScreenRatio => (float)Screen.height / Screen.width / StandardRatio;
 
         public static float SetupYScreen(float standardY, float tallY)
         {
