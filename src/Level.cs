@@ -74,7 +74,7 @@ public class PanelHint : MonoBehaviour
     {
         gameObject.SetActive(true);
         _level._countHint++;
-        this.PostEvent(EventID.Suggest);
+        this.PostEvent(EventID.OnShowSuggest);
         SolitaireCore.EventDispatcher.post(this, GameEvent.HINT, null);
         SignalManager.Dispatch(Const.POSE_CTRL_SHOW_SUGGEST, this, null);
         SignalManager.Dispatch(Const.POSE_DRAG_SHOW_SUGGEST, this, null);
@@ -85,7 +85,6 @@ public class PanelHint : MonoBehaviour
 public enum EventID
 {
     None = 0,
-    Suggest, TimeOut,
-    OnCheckComplete, OnChangePose, SkipLevel,
-    OnShowSuggest = Suggest
+    OnShowSuggest, TimeOut,
+    OnCheckComplete, OnChangePose, SkipLevel
 }

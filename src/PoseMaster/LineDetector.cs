@@ -54,7 +54,7 @@ namespace PoseMaster
                 GameMgr.Instance.OnLevelComplete();
             };
             _actionWrong = () => SoundManager.Instance.OnPlaySound(SoundType.Shocked);
-            EventDispatcher.AddListener(EventID.Suggest, OnSuggestEvent);
+            EventDispatcher.AddListener(EventID.OnShowSuggest, OnSuggestEvent);
             EventDispatcher.AddListener(EventID.SkipLevel, OnSkipEvent);
         }
 
@@ -62,7 +62,7 @@ namespace PoseMaster
         [Il2CppDummyDll.Address(RVA = "0x3C44E8", Offset = "0x3C44E8", VA = "0x3C44E8")]
         private void OnDestroy()
         {
-            EventDispatcher.RemoveListener(EventID.Suggest, OnSuggestEvent);
+            EventDispatcher.RemoveListener(EventID.OnShowSuggest, OnSuggestEvent);
             EventDispatcher.RemoveListener(EventID.SkipLevel, OnSkipEvent);
         }
 
